@@ -65,6 +65,7 @@ namespace Dratalin.HMI
 			BackColor = Color.Black;
 
 			CreateSegments();	
+			SizeSegments(ClientRectangle);
 
 			Message.Show();
 		}
@@ -644,6 +645,7 @@ namespace Dratalin.HMI
 			set
 			{
 				m_caption.Text = value;
+				SizeSegments(ClientRectangle);
 				m_repaint = true;
 				Refresh();
 			}
@@ -743,6 +745,7 @@ namespace Dratalin.HMI
 			set
 			{
 				m_units.Text = value;
+				SizeSegments(ClientRectangle);
 				m_repaint = true;
 				Refresh();
 			}

@@ -4,6 +4,7 @@ namespace Dratalin.HMI
 	using System.ComponentModel;
 	using System.Drawing;
 	using System.Windows.Forms;
+	using Message = Dratalin.Message;
 
 	/// <summary>
 	/// Vertical thermometer-style meter with a scale and optional alarm zones.
