@@ -17,6 +17,15 @@ namespace Dratalin.HMI.Tests
 		}
 
 		[Fact]
+		public void PointerAndPlotExpandInAPropertyGrid()
+		{
+			Assert.True(TypeDescriptor.GetConverter(typeof(Pointer)).GetPropertiesSupported());
+			TypeConverter plot = TypeDescriptor.GetConverter(typeof(Plot));
+			Assert.True(plot.GetPropertiesSupported());
+			Assert.Equal("", plot.ConvertToString(new Plot(10)));
+		}
+
+		[Fact]
 		public void EmptyQuickBarAtMinimumStillPaintsTheMeter()
 		{
 			BarMeterTests.ProbeBarMeter meter = new BarMeterTests.ProbeBarMeter();
