@@ -33,10 +33,5 @@ namespace Dratalin.HMI.Tests
 			control.DrawToBitmap(bitmap, new Rectangle(0, 0, control.Width, control.Height));
 			return bitmap;
 		}
-
-		public static bool Near(Color a, Color b)
-		{
-			return System.Math.Abs(a.R - b.R) < 40 && System.Math.Abs(a.G - b.G) < 40 && System.Math.Abs(a.B - b.B) < 40;
-		}
 	}
 }
