@@ -321,9 +321,9 @@ namespace Dratalin.HMI
 			}
 			set
 			{
-				// A new precision shows only when Value is next set, because the value string is
-				// not rebuilt here.
+				// A new precision sets the value again so its string is rebuilt at that precision.
 				m_Precision = value;
+				this.Value = m_Value;
 				
 				this.Refresh();
 			}

@@ -67,5 +67,17 @@ namespace Dratalin.HMI.Tests
 			display.Value = value;
 			Assert.Equal(expected, Shown(display));
 		}
+
+		[Fact]
+		public void PrecisionChangeShowsTheValueAtTheNewPrecision()
+		{
+			LedDisplay display = new LedDisplay();
+			display.Precision = 1;
+			display.Value = 3.14159;
+			Assert.Equal("  3.1", Shown(display));
+
+			display.Precision = 3;
+			Assert.Equal("3.142", Shown(display));
+		}
 	}
 }
