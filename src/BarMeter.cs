@@ -214,11 +214,13 @@ namespace Dratalin.HMI
 				{
 					if (m_repaint)
 					{
+						br.Dispose();
 						br = new SolidBrush(m_BorderColor);
 						g.FillRectangle(br, outerBorder.Left, outerBorder.Top, outerBorder.Width, m_BorderSize);
 						g.FillRectangle(br, outerBorder.Left, outerBorder.Top, m_BorderSize, outerBorder.Height);
 						if (m_BorderStyle == BorderStyle.Fixed3D)
 						{
+							br.Dispose();
 							br = new SolidBrush(m_BorderShadowColor);
 						}
 						// With Fixed3D the bottom and right edges use the shadow colour; with
@@ -269,8 +271,8 @@ namespace Dratalin.HMI
 				{
 					drawingRectangle.Inflate(-12, -6);
 				}
-				// Bar direction is chosen from the remaining drawing area, not from m_orientation.
-				if (drawingRectangle.Height > drawingRectangle.Width)
+				// Bar direction follows m_orientation, as CalculateBarPosition does.
+				if (m_orientation == Orientation.Vertical)
 				{
 					DrawVerticalBar(g, drawingRectangle);
 				}
@@ -285,6 +287,7 @@ namespace Dratalin.HMI
 			}
 			catch
 			{
+				br.Dispose();
 				br = new SolidBrush(this.BackColor);
 				g.FillRectangle(br, ClientRectangle);
 			}
@@ -315,15 +318,14 @@ namespace Dratalin.HMI
 				if (value != null)
 				{
 					Type objType = value.GetType();
-					// A one-dimensional array is shown as its average. Conversion stops at the
-					// first element that cannot become a double, but the sum is still divided by
-					// the full length; an empty array gives 0/0, which is NaN. The average is not
-					// clamped to the scale range.
+					// A one-dimensional array is shown as its average, clamped like a single
+					// value. An empty array, or one with an element that cannot become a double,
+					// is ignored.
 					if (objType.IsArray)
 					{
 						Array theArray = (value as Array);
 						int rank = theArray.Rank;
-						if (rank == 1)
+						if (rank == 1 && theArray.Length > 0)
 						{
 							int length = theArray.Length;
 							double avg = 0.0;
@@ -335,10 +337,10 @@ namespace Dratalin.HMI
 								}
 								catch 
 								{
-									break;
+									return;
 								}
 							}
-							m_value = avg / length;
+							m_value = Math.Min(Math.Max(avg / length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
 						}
 					}
 					else
@@ -1043,6 +1045,7 @@ namespace Dratalin.HMI
 			Pen pn = new Pen(m_BorderColor);
 			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Top);
 			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Left, m_barRectangle.Bottom);
+			pn.Dispose();
 			pn = new Pen(m_BorderShadowColor);
 			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Bottom, m_barRectangle.Right, m_barRectangle.Bottom);
 			g.DrawLine(pn, m_barRectangle.Right, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Bottom);
@@ -1199,11 +1202,15 @@ namespace Dratalin.HMI
 			}
 			if (m_scale.LowAlarmEnable && (lowAlarmPosition < bottom))
 			{
-				g.DrawLine(new Pen(lowAlarmColor), left, lowAlarmPosition, barRectangle.Right - 2, lowAlarmPosition);
+				Pen alarmPen = new Pen(lowAlarmColor);
+				g.DrawLine(alarmPen, left, lowAlarmPosition, barRectangle.Right - 2, lowAlarmPosition);
+				alarmPen.Dispose();
 			}
 			if (m_scale.HighAlarmEnable && (highAlarmPosition > barRectangle.Top))
 			{
-				g.DrawLine(new Pen(highAlarmColor), left, highAlarmPosition, barRectangle.Right - 2, highAlarmPosition);
+				Pen alarmPen = new Pen(highAlarmColor);
+				g.DrawLine(alarmPen, left, highAlarmPosition, barRectangle.Right - 2, highAlarmPosition);
+				alarmPen.Dispose();
 			}
 		}
 		protected void DrawHorizontalBar(Graphics g, Rectangle drawingRectangle)
@@ -1246,6 +1253,7 @@ namespace Dratalin.HMI
 			Pen pn = new Pen(m_BorderColor);
 			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Top);
 			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Left, m_barRectangle.Bottom);
+			pn.Dispose();
 			pn = new Pen(m_BorderShadowColor);
 			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Bottom, m_barRectangle.Right, m_barRectangle.Bottom);
 			g.DrawLine(pn, m_barRectangle.Right, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Bottom);
@@ -1393,11 +1401,15 @@ namespace Dratalin.HMI
 			}
 			if (m_scale.LowAlarmEnable && (lowAlarmPosition > left))
 			{
-				g.DrawLine(new Pen(lowAlarmColor), lowAlarmPosition, top, lowAlarmPosition, barRectangle.Bottom - 2);
+				Pen alarmPen = new Pen(lowAlarmColor);
+				g.DrawLine(alarmPen, lowAlarmPosition, top, lowAlarmPosition, barRectangle.Bottom - 2);
+				alarmPen.Dispose();
 			}
 			if (m_scale.HighAlarmEnable && (highAlarmPosition < barRectangle.Right))
 			{
-				g.DrawLine(new Pen(highAlarmColor), highAlarmPosition, top, highAlarmPosition, barRectangle.Bottom - 2);
+				Pen alarmPen = new Pen(highAlarmColor);
+				g.DrawLine(alarmPen, highAlarmPosition, top, highAlarmPosition, barRectangle.Bottom - 2);
+				alarmPen.Dispose();
 			}
 		}
 		protected Rectangle CalculateValueRectangle(Graphics g, Rectangle clientRectangle, Rectangle captionRectangle, string value)
@@ -1442,9 +1454,8 @@ namespace Dratalin.HMI
 			{
 				scaleValue = 0.0;
 			}
-			// The axis follows m_orientation set in OnResize, while OnPaint chooses the bar layout
-			// from the drawing rectangle's proportions; both must agree for positions to fall
-			// inside the bar.
+			// The axis follows m_orientation set in OnResize, as does the bar layout OnPaint
+			// chooses.
 			if (m_orientation == Orientation.Vertical)
 			{
 				// Screen Y grows downward, so the minimum sits at the scale's bottom and larger

@@ -138,11 +138,13 @@ namespace Dratalin.HMI
 					Rectangle rcBorder = rc;
 					if (this.m_BorderStyle != BorderStyle.None)
 					{
+						brush.Dispose();
 						brush = new SolidBrush(this.m_BorderColor);
 						g.FillRectangle(brush, rcBorder.Left, rcBorder.Top, rcBorder.Width, m_BorderSize);
 						g.FillRectangle(brush, rcBorder.Left, rcBorder.Top, m_BorderSize, rcBorder.Height);
 						if (BorderStyle == BorderStyle.Fixed3D)
 						{
+							brush.Dispose();
 							brush = new SolidBrush(this.m_BorderShadowColor);
 						}
 						g.FillRectangle(brush, rcBorder.Left, rcBorder.Bottom - m_BorderSize, rcBorder.Width, m_BorderSize);
@@ -184,6 +186,7 @@ namespace Dratalin.HMI
 			}
 			catch
 			{
+				brush.Dispose();
 				brush = new SolidBrush(this.BackColor);
 				g.FillRectangle(brush, this.ClientRectangle);
 			}
@@ -298,7 +301,7 @@ namespace Dratalin.HMI
 					{
 						Array array = value as Array;
 						int rank = array.Rank;
-						if (rank == 1)
+						if (rank == 1 && array.Length > 0)
 						{
 							int length = array.Length;
 							double lFull = 0.0;
@@ -310,15 +313,14 @@ namespace Dratalin.HMI
 								}
 								catch
 								{
-									// On the first element that cannot be converted the loop
-									// stops, yet the sum is still divided by the full length. For
-									// example {4, "x", 8} gives 4 / 3.
-									break;
+									// An element that cannot be converted leaves the value and
+									// the display as they were. For example {4, "x", 8} is ignored.
+									return;
 								}
 							}
-							// The array mean is not clamped to MinValue and MaxValue, unlike a
-							// single value.
-							m_value = lFull/(double)length;
+							// The array mean is clamped to MinValue and MaxValue, like a single
+							// value.
+							m_value = Math.Min(Math.Max(lFull/(double)length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
 						}
 					}
 					else
@@ -1095,9 +1097,8 @@ namespace Dratalin.HMI
 					rc.Height += 1;
 				}
 
-				// The face is centred in the width, but the X comes from clientRectangle.Width
-				// alone, so the left edge of the meter area is not added in.
-				rc.X = (clientRectangle.Width - rc.Width)/2;
+				// The face is centred in the width of the meter area.
+				rc.X = clientRectangle.X + (clientRectangle.Width - rc.Width)/2;
 
 				// The offsets are percentages of the meter area. For example HorizontalOffset 10
 				// on a 200 pixel width moves the face 20 pixels.
@@ -1127,9 +1128,9 @@ namespace Dratalin.HMI
 				// Draw a little shadow
 				Point lineStart = this.m_scale.CenterPoint;
 				Point lineEnd = pointerPoint;
-				// The shadow sits one pixel down and to the left of the needle except where this
-				// angle test holds, when it moves down and to the right.
-				if ((radians >= this.m_scale.DegreesToRadians(225f)) && (radians <= this.m_scale.DegreesToRadians(45f)))
+				// The shadow sits one pixel down and to the left of the needle, or down and to the
+				// right when the needle points between 225 and 45 degrees.
+				if ((radians >= this.m_scale.DegreesToRadians(225f)) || (radians <= this.m_scale.DegreesToRadians(45f)))
 				{
 					lineStart.Offset(1, 1);
 					lineEnd.Offset(1 , 1);
@@ -1166,7 +1167,7 @@ namespace Dratalin.HMI
 
 				Point oldLineStart = this.m_scale.CenterPoint;
 				Point oldLineEnd = oldPointerPoint;
-				if ((oldRadians >= this.m_scale.DegreesToRadians(225f)) && (oldRadians <= this.m_scale.DegreesToRadians(45f)))
+				if ((oldRadians >= this.m_scale.DegreesToRadians(225f)) || (oldRadians <= this.m_scale.DegreesToRadians(45f)))
 				{
 					oldLineStart.Offset(1, 1);
 					oldLineEnd.Offset(1 , 1);
@@ -1196,7 +1197,7 @@ namespace Dratalin.HMI
 				// Draw a little shadow
 				Point lineStart = this.m_scale.CenterPoint;
 				Point lineEnd = pointerPoint;
-				if ((radians >= this.m_scale.DegreesToRadians(225f)) && (radians <= this.m_scale.DegreesToRadians(45f)))
+				if ((radians >= this.m_scale.DegreesToRadians(225f)) || (radians <= this.m_scale.DegreesToRadians(45f)))
 				{
 					lineStart.Offset(1, 1);
 					lineEnd.Offset(1 , 1);

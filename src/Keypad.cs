@@ -178,12 +178,14 @@ namespace Dratalin.HMI
 				r = rc;
 				if (m_BorderStyle != BorderStyle.None)
 				{
+					b.Dispose();
 					b = new SolidBrush(m_BorderColor);
 					g.FillRectangle(b, r.Left, r.Top, r.Width, m_BorderSize);
 					g.FillRectangle(b, r.Left, r.Top, m_BorderSize, r.Height);
 
 					if (m_BorderStyle == BorderStyle.Fixed3D)
 					{
+						b.Dispose();
 						b = new SolidBrush(m_BorderShadowColor);
 					}
 
@@ -196,6 +198,7 @@ namespace Dratalin.HMI
 			}
 			catch
 			{
+				b.Dispose();
 				b = new SolidBrush(BackColor);
 				g.FillRectangle(b, ClientRectangle);
 			}
@@ -252,7 +255,9 @@ namespace Dratalin.HMI
 		public KeypadButtonCollection Buttons
 		{
 			get{ return m_Buttons;}
-			set{ m_Buttons = value;
+			set{ m_Buttons.Changed -= new System.EventHandler(m_Buttons_Changed);
+				m_Buttons = value;
+				m_Buttons.Changed += new System.EventHandler(m_Buttons_Changed);
 				SizeButtons(ClientRectangle);
 				Refresh();
 			}
@@ -301,11 +306,11 @@ namespace Dratalin.HMI
 
 
 		[Category("Appearance"), Description("The control's border style"),
-		DefaultValue(BorderStyle.Fixed3D)]
+		DefaultValue(BorderStyle.FixedSingle)]
 		public System.Windows.Forms.BorderStyle BorderStyle
 		{
 			get { return m_BorderStyle; }
-			set { m_BorderStyle = value; Refresh();}
+			set { m_BorderStyle = value; SizeButtons(ClientRectangle); Refresh();}
 		}
 		[Category("Appearance"), Description("The color of the control's border, if any")]
 		public System.Drawing.Color BorderColor
@@ -323,7 +328,7 @@ namespace Dratalin.HMI
 		public short BorderSize
 		{
 			get { return m_BorderSize; }
-			set { m_BorderSize = value; Refresh();}
+			set { m_BorderSize = value; SizeButtons(ClientRectangle); Refresh();}
 		}
 		[Category("Appearance"), Description("Each button's border style"), DefaultValue(BorderStyle.Fixed3D)]
 		public System.Windows.Forms.BorderStyle ButtonBorderStyle

@@ -179,15 +179,15 @@ namespace Dratalin.HMI
 				// Next Paint the border if specified
 				if (m_BorderStyle != BorderStyle.None )
 				{
+					brush.Dispose();
 					brush = new SolidBrush(m_BorderColor);
 
-					// Each brush made here replaces the last without being disposed. Only the last
-					// one is disposed below.
 					g.FillRectangle(brush, rect.Left, rect.Top, rect.Width, m_BorderSize);
 					g.FillRectangle(brush, rect.Left, rect.Top, m_BorderSize, rect.Height);
 					
 					if (this.m_BorderStyle == BorderStyle.Fixed3D)
 					{
+						brush.Dispose();
 						brush = new SolidBrush(m_BorderShadowColor);
 					}
 
@@ -205,6 +205,7 @@ namespace Dratalin.HMI
 			}
 			catch
 			{
+				brush.Dispose();
 				brush = new SolidBrush(this.BackColor);
 				g.FillRectangle(brush, ClientRectangle);
 			}
@@ -835,7 +836,7 @@ namespace Dratalin.HMI
 			{
 				// The caption and units heights depend on the measured text, so a Graphics is
 				// needed here.
-				Graphics g = CreateGraphics();
+				using (Graphics g = CreateGraphics())
 				{
 					if(m_caption.Visible)
 					{

@@ -59,6 +59,10 @@ namespace Dratalin.HMI
 
 		protected override void OnKeyUp(KeyEventArgs e)
 		{
+			// A Delete that removed nothing left no text change to clear the flag, so it ends with
+			// the key.
+			m_delete = false;
+
 			if (m_ReadOnly)
 			{
 				e.Handled = true;

@@ -145,6 +145,7 @@ namespace Dratalin.HMI
 
 					if (m_pointerStyle != PointerStyle.Line)
 					{
+						pen.Dispose();
 						pen = new Pen(m_color);
 
 						Point[] points = new Point[3];
@@ -191,8 +192,6 @@ namespace Dratalin.HMI
 					}
 				}
 
-				// Only the last pen created is disposed; in the vertical branch the first pen is
-				// replaced before this point.
 				pen.Dispose();
 				b.Dispose();
 			}

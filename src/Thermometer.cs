@@ -213,12 +213,14 @@ namespace Dratalin.HMI
 				{
 					if (m_repaint)
 					{
+						brush.Dispose();
 						brush=new SolidBrush(m_BorderColor);
 						g.FillRectangle(brush, rcBorder.Left, rcBorder.Top, rcBorder.Width, m_BorderSize);
 						g.FillRectangle(brush, rcBorder.Left, rcBorder.Top, m_BorderSize, rcBorder.Height);
 
 						if (m_BorderStyle==BorderStyle.Fixed3D)
 						{
+							brush.Dispose();
 							brush=new SolidBrush(m_BorderShadowColor);
 						}
 						g.FillRectangle(brush, rcBorder.Left, rcBorder.Bottom - m_BorderSize, rcBorder.Width, m_BorderSize);
@@ -261,6 +263,7 @@ namespace Dratalin.HMI
 			}
 			catch
 			{
+				brush.Dispose();
 				brush=new SolidBrush(BackColor);
 				g.FillRectangle( brush, ClientRectangle );
 			}
@@ -285,12 +288,12 @@ namespace Dratalin.HMI
 				{
 					Type t=value.GetType();
 					// A one-dimensional array is shown as its mean. For example, {10, 20, 30}
-					// gives 20. Arrays of other ranks are ignored.
+					// gives 20. Empty arrays and arrays of other ranks are ignored.
 					if (t.IsArray)
 					{
 						Array a=value as Array;
 						int i=a.Rank;
-						if (i==1)
+						if (i==1 && a.Length>0)
 						{
 							int j=a.Length;
 							double doubleSum=0;
@@ -302,15 +305,13 @@ namespace Dratalin.HMI
 								}
 								catch
 								{
-									// Stops at the first element that cannot be converted, but
-									// still divides by the full length. So {10, "x", 30} gives
-									// 10/3.
-									break;
+									// An element that cannot be converted leaves the value as it
+									// was. So {10, "x", 30} is ignored.
+									return;
 								}
 							}
-							// The average is not clamped to MinValue..MaxValue, unlike a single
-							// value.
-							m_value=doubleSum/j;
+							// The average is clamped to MinValue..MaxValue, like a single value.
+							m_value=System.Math.Min(System.Math.Max(doubleSum/j, (double) m_scale.MinValue), (double) m_scale.MaxValue);
 						}
 					}
 					else
@@ -1150,6 +1151,7 @@ namespace Dratalin.HMI
 			//Draw Line
 			g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Top);
 			g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Left, m_barRectangle.Bottom);
+			pen.Dispose();
 			pen=new Pen(m_BorderShadowColor);
 			g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Bottom, m_barRectangle.Right, m_barRectangle.Bottom);
 			g.DrawLine(pen, m_barRectangle.Right, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Bottom);
@@ -1168,6 +1170,7 @@ namespace Dratalin.HMI
 				brush=new SolidBrush(m_barColor);
 			}	
 			g.FillEllipse(brush,rectEllipse);
+			pen.Dispose();
 			pen=new Pen(m_BorderColor);
 			g.DrawEllipse(pen, rectEllipse);
 

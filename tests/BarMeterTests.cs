@@ -53,6 +53,8 @@ namespace Dratalin.HMI.Tests
 		[Theory]
 		[InlineData(60, 200)]
 		[InlineData(200, 60)]
+		// Taller than wide, though the area left below the readout is wider than tall.
+		[InlineData(100, 110)]
 		public void BarFillsItsScaleUpToTheValue(int width, int height)
 		{
 			ProbeBarMeter meter = new ProbeBarMeter();
@@ -100,6 +102,11 @@ namespace Dratalin.HMI.Tests
 			Assert.Equal(5.0, meter.Value);
 			meter.Value = "abc";
 			Assert.Equal(5.0, meter.Value);
+			meter.Value = new double[0];
+			Assert.Equal(5.0, meter.Value);
+			// An average outside the scale is clamped like a single value.
+			meter.Value = new double[] { 50, 70 };
+			Assert.Equal(10.0, meter.Value);
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
@@ -67,6 +68,16 @@ namespace Dratalin.HMI.Tests
 				Assert.True(keypad.Buttons[4].Rectangle.Bottom <= keypad.ClientRectangle.Bottom);
 				Assert.True(keypad.Buttons[4].Rectangle.Top > keypad.Buttons[2].Rectangle.Bottom);
 			}
+		}
+
+		[Fact]
+		public void BorderStyleSetInTheDesignerIsSaved()
+		{
+			Keypad keypad = new Keypad();
+			PropertyDescriptor borderStyle = TypeDescriptor.GetProperties(keypad)["BorderStyle"];
+			Assert.False(borderStyle.ShouldSerializeValue(keypad));
+			keypad.BorderStyle = BorderStyle.Fixed3D;
+			Assert.True(borderStyle.ShouldSerializeValue(keypad));
 		}
 	}
 }

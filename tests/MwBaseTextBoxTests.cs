@@ -48,5 +48,21 @@ namespace Dratalin.HMI.Tests
 				Assert.Equal(textBox.Text, textBox.SelectedText);
 			}
 		}
+
+		[Fact]
+		public void DeleteThatRemovesNothingDoesNotUndoTheNextText()
+		{
+			TypingTextBox textBox = new TypingTextBox();
+			textBox.Text = "12345";
+			textBox.ReadOnlyText = true;
+			using (TestForm form = new TestForm(textBox))
+			{
+				textBox.Select(5, 0);
+				textBox.Press(Keys.Delete, '\0');
+				textBox.Text = "abc";
+
+				Assert.Equal("abc", textBox.Text);
+			}
+		}
 	}
 }

@@ -25,5 +25,14 @@ namespace Dratalin.HMI.Tests
 			// The bulb is a filled circle as wide as the tube's cell, below the tube.
 			Assert.Equal(Color.Aqua.ToArgb(), bitmap.GetPixel((bar.Left + bar.Right) / 2, bar.Bottom + 4).ToArgb());
 		}
+
+		[Fact]
+		public void EmptyArrayIsIgnored()
+		{
+			Thermometer thermometer = new Thermometer();
+			thermometer.Value = 55;
+			thermometer.Value = new double[0];
+			Assert.Equal(55.0, thermometer.Value);
+		}
 	}
 }
