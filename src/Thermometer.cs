@@ -291,17 +291,17 @@ namespace Dratalin.HMI
 					// gives 20. Empty arrays and arrays of other ranks are ignored.
 					if (t.IsArray)
 					{
-						Array a=value as Array;
-						int i=a.Rank;
-						if (i==1 && a.Length>0)
+						Array array=value as Array;
+						int rank=array.Rank;
+						if (rank==1 && array.Length>0)
 						{
-							int j=a.Length;
+							int length=array.Length;
 							double doubleSum=0;
-							for (int ii=0;ii<j;ii++)
+							for (int i=0;i<length;i++)
 							{
 								try
 								{
-									doubleSum+=(double)System.Convert.ChangeType(a.GetValue(ii), TypeCode.Double);
+									doubleSum+=(double)System.Convert.ChangeType(array.GetValue(i), TypeCode.Double);
 								}
 								catch
 								{
@@ -311,7 +311,7 @@ namespace Dratalin.HMI
 								}
 							}
 							// The average is clamped to MinValue..MaxValue, like a single value.
-							m_value=System.Math.Min(System.Math.Max(doubleSum/j, (double) m_scale.MinValue), (double) m_scale.MaxValue);
+							m_value=System.Math.Min(System.Math.Max(doubleSum/length, (double) m_scale.MinValue), (double) m_scale.MaxValue);
 						}
 					}
 					else
@@ -1109,27 +1109,27 @@ namespace Dratalin.HMI
 			m_scale.Placement=AxisPlacement.Left;
 			m_scaleRectangle=drawingRectangle; //Make ClientRect(Scale)At Top
 
-			Single buf;
+			float labelWidth;
 			SizeF maxLabelDim=m_scale.GetMaxLabelSizeF(g);
 			if (m_scale.LabelsVisible)
 			{
 				// The scale is made 10% wider than the widest label, or 2 pixels wide when labels
 				// are hidden, plus half a label height for the ticks.
-				buf=1.1f*maxLabelDim.Width; 
+				labelWidth=1.1f*maxLabelDim.Width; 
 			}
 			else
 			{
-				buf=2f;
+				labelWidth=2f;
 			}
-			m_scaleRectangle.Width=(int)(buf + (0.5 * maxLabelDim.Height));
+			m_scaleRectangle.Width=(int)(labelWidth + (0.5 * maxLabelDim.Height));
 			m_scaleRectangle.Inflate(0, -7);
 
-			// buf1 is the width left for the bar after the scale and a 2-pixel gap. The scale and
-			// bar are both shortened by three quarters of it, leaving room for the bulb at the
-			// bottom.
-			int buf1=drawingRectangle.Width -m_scaleRectangle.Width-2;
-			m_scaleRectangle.Offset(buf1/4, 0);
-			m_scaleRectangle.Height-=(3*buf1)/4;
+			// bulbDiameter is the width left for the bar after the scale and a 2-pixel gap. The
+			// scale and bar are both shortened by three quarters of it, leaving room for the bulb at
+			// the bottom.
+			int bulbDiameter=drawingRectangle.Width -m_scaleRectangle.Width-2;
+			m_scaleRectangle.Offset(bulbDiameter/4, 0);
+			m_scaleRectangle.Height-=(3*bulbDiameter)/4;
 			if (m_repaint)
 			{
 				m_scale.Draw(g, m_scaleRectangle);
@@ -1138,11 +1138,12 @@ namespace Dratalin.HMI
 		
 			m_barRectangle=drawingRectangle;
 			m_barRectangle.X=m_scaleRectangle.Right+2;
-			m_barRectangle.Width=buf1;
+			m_barRectangle.Width=bulbDiameter;
 			m_barRectangle.Inflate(0, -5);
-			m_barRectangle.Height-=(3*buf1)/4;
-			m_barRectangle.Inflate(-buf1/4, 0);
-			// X is set again because the Inflate call above moved the left edge in by buf1/4.
+			m_barRectangle.Height-=(3*bulbDiameter)/4;
+			m_barRectangle.Inflate(-bulbDiameter/4, 0);
+			// X is set again because the Inflate call above moved the left edge in by
+			// bulbDiameter/4.
 			m_barRectangle.X=m_scaleRectangle.Right+2;
 
 			pen=new Pen(m_BorderColor);
@@ -1156,9 +1157,9 @@ namespace Dratalin.HMI
 			g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Bottom, m_barRectangle.Right, m_barRectangle.Bottom);
 			g.DrawLine(pen, m_barRectangle.Right, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Bottom);
 
-			// The bulb is a circle buf1 across, starting a quarter of the bar width above the bar
-			// bottom so it overlaps the tube.
-			Rectangle rectEllipse=new Rectangle(drawingRectangle.X+m_scaleRectangle.Width+2, m_barRectangle.Bottom -(m_barRectangle.Width/4), buf1, buf1);
+			// The bulb is a circle bulbDiameter across, starting a quarter of the bar width above
+			// the bar bottom so it overlaps the tube.
+			Rectangle rectEllipse=new Rectangle(drawingRectangle.X+m_scaleRectangle.Width+2, m_barRectangle.Bottom -(m_barRectangle.Width/4), bulbDiameter, bulbDiameter);
 			// The bulb uses the low alarm colour only when there is a low zone above the minimum
 			// to show.
 			if (m_scale.LowAlarmEnable && (double)m_scale.MinValue<m_scale.LowAlarmValue)
@@ -1191,16 +1192,16 @@ namespace Dratalin.HMI
 			//Set Thermometer Rectangle
 			barRectangle.Inflate(0,-2);
 			m_barPosition=CalculateBarPosition(value);
-			int j, k;
+			int lowAlarmPosition, highAlarmPosition;
 			System.Drawing.Point pt1, pt2;
-			Pen pBlack, pNormal, pGreen, pRed;
+			Pen pBlack, pNormal, pLow, pHigh;
 
 			// Bar Border creation part
 			System.Drawing.Point ptLow=CalculateBarPosition(m_scale.LowAlarmValue);
-			j=ptLow.Y;
+			lowAlarmPosition=ptLow.Y;
 
 			System.Drawing.Point ptHigh=CalculateBarPosition(m_scale.HighAlarmValue);
-			k=ptHigh.Y;
+			highAlarmPosition=ptHigh.Y;
 			pt1=new System.Drawing.Point();
 			// Only X is used here; the centre of m_barRectangle that CalculateBarPosition puts in
 			// X is not used.
@@ -1213,8 +1214,8 @@ namespace Dratalin.HMI
 
 			pBlack=new Pen(Color.Black);
 			pNormal=new Pen(normalColor);
-			pGreen=new Pen(lowColor);
-			pRed=new Pen(highColor);
+			pLow=new Pen(lowColor);
+			pHigh=new Pen(highColor);
 
 			// Draws one stripe per iteration from the bar bottom up to the value position: a
 			// coloured line, a black line one pixel above, then a two-pixel gap, so each step
@@ -1222,20 +1223,21 @@ namespace Dratalin.HMI
 			// stripe passes m_barPosition.Y.
 			while(pt1.Y>=m_barPosition.Y)
 			{
-				// The low zone covers rows at or below the low alarm position (Y >= j). This test
-				// comes first, so if the low and high alarm values overlap, the low colour wins.
-				if (m_scale.LowAlarmEnable && pt1.Y>=j)
+				// The low zone covers rows at or below the low alarm position (Y >=
+				// lowAlarmPosition). This test comes first, so if the low and high alarm values
+				// overlap, the low colour wins.
+				if (m_scale.LowAlarmEnable && pt1.Y>=lowAlarmPosition)
 				{
-					g.DrawLine(pGreen, pt1.X, pt1.Y, pt2.X, pt2.Y);
+					g.DrawLine(pLow, pt1.X, pt1.Y, pt2.X, pt2.Y);
 					pt1.Y-=1; 
 					pt2.Y-=1;
 					g.DrawLine(pBlack, pt1.X, pt1.Y, pt2.X, pt2.Y);
 					pt1.Y-=2;
 					pt2.Y-=2;
 				}
-				else if (m_scale.HighAlarmEnable && pt1.Y<=k)
+				else if (m_scale.HighAlarmEnable && pt1.Y<=highAlarmPosition)
 				{
-					g.DrawLine(pRed, pt1.X, pt1.Y, pt2.X, pt2.Y);
+					g.DrawLine(pHigh, pt1.X, pt1.Y, pt2.X, pt2.Y);
 					pt1.Y-=1; 
 					pt2.Y-=1;
 					g.DrawLine(pBlack, pt1.X, pt1.Y, pt2.X, pt2.Y);
@@ -1254,8 +1256,8 @@ namespace Dratalin.HMI
 			}
 			pBlack.Dispose();
 			pNormal.Dispose();
-			pGreen.Dispose();
-			pRed.Dispose();
+			pLow.Dispose();
+			pHigh.Dispose();
 		}
 
 		protected void DrawQuickBarV(Graphics g, Rectangle barRectangle, double value)
@@ -1263,13 +1265,13 @@ namespace Dratalin.HMI
 			barRectangle.Inflate(0,-2);
 
 			m_barPosition=CalculateBarPosition(value);
-			int j1=m_barPosition.Y;
+			int pos=m_barPosition.Y;
 
 			System.Drawing.Point ptLow=CalculateBarPosition(m_scale.LowAlarmValue);
-			int j2=ptLow.Y;
+			int lowAlarmPosition=ptLow.Y;
 
 			System.Drawing.Point ptHigh=CalculateBarPosition(m_scale.HighAlarmValue);
-			int j3=ptHigh.Y;
+			int highAlarmPosition=ptHigh.Y;
 
 			int left=barRectangle.Left+2;
 			int width=barRectangle.Right-left;
@@ -1282,12 +1284,13 @@ namespace Dratalin.HMI
 			Rectangle brushRect;
 
 			// Filled rectangles run from each zone boundary's Y down to the boundary below it;
-			// heights such as j2-j3 rely on a higher value giving a smaller Y.
+			// heights such as lowAlarmPosition-highAlarmPosition rely on a higher value giving a
+			// smaller Y.
 			if(!m_scale.LowAlarmEnable && !m_scale.HighAlarmEnable)
 			{
 				// The +2 extends the fill past the bottom of the rectangle, which was shrunk by 2
 				// above, so the fill meets the bulb drawn underneath.
-				brushRect=new Rectangle(left, j1, width, bottom-j1+2);
+				brushRect=new Rectangle(left, pos, width, bottom-pos+2);
 				GradientHelper.FillGradientRectangle(g, brushRect, normalColor, m_barGradientColor, m_barGradient, this.Site);
 			}
 			else if (m_scale.LowAlarmEnable)
@@ -1298,7 +1301,7 @@ namespace Dratalin.HMI
 				if(value>=m_scale.LowAlarmValue)
 				{
 					// Fill in low alarm part
-					brushRect=new Rectangle(left, j2, width, bottom-j2+2);
+					brushRect=new Rectangle(left, lowAlarmPosition, width, bottom-lowAlarmPosition+2);
 					GradientHelper.FillGradientRectangle(g, brushRect, lowColor, m_lowAlarmGradientColor, m_lowAlarmGradient, this.Site);
 
 					// Fill in rest of bar
@@ -1307,29 +1310,29 @@ namespace Dratalin.HMI
 						if(m_scale.HighAlarmEnable)
 						{
 							// Fill in normal color part
-							brushRect=new Rectangle(left, j3, width, j2-j3);
+							brushRect=new Rectangle(left, highAlarmPosition, width, lowAlarmPosition-highAlarmPosition);
 							GradientHelper.FillGradientRectangle(g, brushRect, normalColor, m_barGradientColor, m_barGradient, this.Site);
 
 							// Fill in high alarm part
-							brushRect=new Rectangle(left, j1, width, j3-j1);
+							brushRect=new Rectangle(left, pos, width, highAlarmPosition-pos);
 							GradientHelper.FillGradientRectangle(g, brushRect, highColor, m_highAlarmGradientColor, m_highAlarmGradient, this.Site);
 						}
 						else
 						{
-							brushRect=new Rectangle(left, j1, width, j2-j1);
+							brushRect=new Rectangle(left, pos, width, lowAlarmPosition-pos);
 							GradientHelper.FillGradientRectangle(g, brushRect, normalColor, m_barGradientColor, m_barGradient, this.Site);
 						}
 					}
 					else
 					{
-						brushRect=new Rectangle(left, j1, width, j2-j1);
+						brushRect=new Rectangle(left, pos, width, lowAlarmPosition-pos);
 						GradientHelper.FillGradientRectangle(g, brushRect, normalColor, m_barGradientColor, m_barGradient, this.Site);
 					}
 				}
 				else
 				{
 					// Fill in low alarm part
-					brushRect=new Rectangle(left, j1, width, bottom-j1+2);
+					brushRect=new Rectangle(left, pos, width, bottom-pos+2);
 					GradientHelper.FillGradientRectangle(g, brushRect, lowColor, m_lowAlarmGradientColor, m_lowAlarmGradient, this.Site);
 				}
 
@@ -1339,17 +1342,17 @@ namespace Dratalin.HMI
 				if (value>m_scale.HighAlarmValue)
 				{
 					// Fill in normal part
-					brushRect=new Rectangle(left, j3, width, bottom-j3);
+					brushRect=new Rectangle(left, highAlarmPosition, width, bottom-highAlarmPosition);
 					GradientHelper.FillGradientRectangle(g, brushRect, normalColor, m_barGradientColor, m_barGradient, this.Site);
 
 					// Fill in high alarm part
-					brushRect=new Rectangle(left, j1, width, j3-j1);
+					brushRect=new Rectangle(left, pos, width, highAlarmPosition-pos);
 					GradientHelper.FillGradientRectangle(g, brushRect, highColor, m_highAlarmGradientColor, m_highAlarmGradient, this.Site);
 				}
 				else
 				{
 					// Fill in normal part
-					brushRect=new Rectangle(left, j1, width, bottom-j1+2);
+					brushRect=new Rectangle(left, pos, width, bottom-pos+2);
 					GradientHelper.FillGradientRectangle(g, brushRect, normalColor, m_barGradientColor, m_barGradient, this.Site);
 				}
 			}
