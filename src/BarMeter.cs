@@ -328,19 +328,19 @@ namespace Dratalin.HMI
 						if (rank == 1 && theArray.Length > 0)
 						{
 							int length = theArray.Length;
-							double avg = 0.0;
+							double sum = 0.0;
 							for (int i=0; i < length; i++)
 							{
 								try
 								{
-									avg += (double)Convert.ChangeType(theArray.GetValue(i), TypeCode.Double, null);
+									sum += (double)Convert.ChangeType(theArray.GetValue(i), TypeCode.Double, null);
 								}
 								catch 
 								{
 									return;
 								}
 							}
-							m_value = Math.Min(Math.Max(avg / length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
+							m_value = Math.Min(Math.Max(sum / length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
 						}
 					}
 					else

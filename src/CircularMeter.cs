@@ -304,12 +304,12 @@ namespace Dratalin.HMI
 						if (rank == 1 && array.Length > 0)
 						{
 							int length = array.Length;
-							double lFull = 0.0;
+							double sum = 0.0;
 							for (int i = 0 ; i < length ; i++)
 							{
 								try
 								{
-									lFull += (double)Convert.ChangeType(array.GetValue(i), TypeCode.Double, null);
+									sum += (double)Convert.ChangeType(array.GetValue(i), TypeCode.Double, null);
 								}
 								catch
 								{
@@ -320,7 +320,7 @@ namespace Dratalin.HMI
 							}
 							// The array mean is clamped to MinValue and MaxValue, like a single
 							// value.
-							m_value = Math.Min(Math.Max(lFull/(double)length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
+							m_value = Math.Min(Math.Max(sum/(double)length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
 						}
 					}
 					else
@@ -1208,9 +1208,9 @@ namespace Dratalin.HMI
 					lineEnd.Offset(- 1 ,1);
 				}
 
-				Pen fg2 = new Pen(Color.Gray);
-				g.DrawLine(fg2, lineStart.X, lineStart.Y, lineEnd.X, lineEnd.Y);
-				fg2.Dispose();
+				Pen shadowPen = new Pen(Color.Gray);
+				g.DrawLine(shadowPen, lineStart.X, lineStart.Y, lineEnd.X, lineEnd.Y);
+				shadowPen.Dispose();
 
 				// Draw the pointer
 				pen = new Pen(this.m_pointerColor);

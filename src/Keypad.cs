@@ -212,16 +212,16 @@ namespace Dratalin.HMI
 		{
 			if (m_Buttons != null && m_Buttons.Count > 0)
 			{
-				foreach (KeypadButton bb in m_Buttons)
+				foreach (KeypadButton button in m_Buttons)
 				{
 					// Every button under the point is marked, but only the last match is kept as
 					// m_DownButton, so overlapping buttons could stay pressed.
-					if (bb.Rectangle.Contains(e.X, e.Y))
+					if (button.Rectangle.Contains(e.X, e.Y))
 					{
-						m_DownButton = bb;
-						m_Value = bb.Text;
-						bb.Value = true;
-                        Invalidate(bb.Rectangle);
+						m_DownButton = button;
+						m_Value = button.Text;
+						button.Value = true;
+                        Invalidate(button.Rectangle);
 					}
 				}
 			}
