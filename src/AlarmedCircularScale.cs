@@ -331,7 +331,7 @@ namespace Dratalin.HMI
 		/// </summary>
 		public float DegreesToRadians(float degrees)
 		{
-			return (float)((double)degrees*Math.PI/180.0);
+			return (float)(degrees*Math.PI/180.0);
 		}
 
 		/// <summary>
@@ -339,7 +339,7 @@ namespace Dratalin.HMI
 		/// </summary>
 		public float RadiansToDegrees(float radians)
 		{
-			return (float)((double)radians*180.0/Math.PI);
+			return (float)(radians*180.0/Math.PI);
 		}
 
 		#endregion
@@ -418,7 +418,7 @@ namespace Dratalin.HMI
 				{
 					for (int j = 1; j <= m_minorTickCount; j++)
 					{
-						float fraction = ((float)i + (float)j/(float)(m_minorTickCount + 1))/(float)steps;
+						float fraction = (i + (float)j/(m_minorTickCount + 1))/steps;
 						float angle = minAngle + fraction*range;
 						g.DrawLine(minorPen, PointOnScale(minorInner, angle), PointOnScale(tickOuter, angle));
 					}
@@ -429,7 +429,7 @@ namespace Dratalin.HMI
 				SolidBrush labelBrush = new SolidBrush(m_tickLabelColor);
 				for (int i = 0; i < marks; i++)
 				{
-					float angle = minAngle + (float)i/(float)steps*range;
+					float angle = minAngle + (float)i/steps*range;
 					if (m_majorTicksVisible)
 					{
 						g.DrawLine(majorPen, PointOnScale(tickInner, angle), PointOnScale(tickOuter, angle));
@@ -525,7 +525,7 @@ namespace Dratalin.HMI
 		private float PositionToAngle(Position position)
 		{
 			int hour = (int)position + 1;
-			return (float)((hour*30 + 270)%360);
+			return (hour*30 + 270)%360;
 		}
 
 		#endregion

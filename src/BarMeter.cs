@@ -36,7 +36,7 @@ namespace Dratalin.HMI
 			m_scale = new AlarmedLinearScale(AxisPlacement.Left);
 			m_scale.LabelsVisible = true;
 			m_scale.LabelPrecision = 0;
-			m_scale.LabelFont = new Font("Arial", (float)8, FontStyle.Regular);
+			m_scale.LabelFont = new Font("Arial", 8, FontStyle.Regular);
 			m_scale.LowAlarmColor = Color.Lime;
 			m_scale.HighAlarmColor = Color.Red;
 			m_orientation = Orientation.Vertical;
@@ -1448,7 +1448,7 @@ namespace Dratalin.HMI
 			// then placed at the minimum end.
 			if (maxValue - minValue != 0.0)
 			{
-				scaleValue = (double)((barValue - minValue) / (maxValue - minValue));
+				scaleValue = (barValue - minValue) / (maxValue - minValue);
 			}
 			else
 			{

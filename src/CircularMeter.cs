@@ -293,7 +293,7 @@ namespace Dratalin.HMI
 			{
 				// A null value is ignored; the control keeps its current value and does not
 				// repaint.
-				if (value != (object)null)
+				if (value != null)
 				{
 					// A one-dimensional array is shown as the mean of its elements. For example
 					// {2, 4, 9} gives 5.
@@ -320,7 +320,7 @@ namespace Dratalin.HMI
 							}
 							// The array mean is clamped to MinValue and MaxValue, like a single
 							// value.
-							m_value = Math.Min(Math.Max(sum/(double)length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
+							m_value = Math.Min(Math.Max(sum/length, (double)m_scale.MinValue), (double)m_scale.MaxValue);
 						}
 					}
 					else
@@ -1102,13 +1102,13 @@ namespace Dratalin.HMI
 
 				// The offsets are percentages of the meter area. For example HorizontalOffset 10
 				// on a 200 pixel width moves the face 20 pixels.
-				int hOffset = (int)((float)((float)this.m_horizontalOffset/100f)*(float)clientRectangle.Width);
-				int vOffset = (int)((float)((float)this.m_verticalOffset/100f)*(float)clientRectangle.Height);
+				int hOffset = (int)(this.m_horizontalOffset/100f*clientRectangle.Width);
+				int vOffset = (int)(this.m_verticalOffset/100f*clientRectangle.Height);
 				rc.Offset(hOffset, vOffset);
 
 				// The stretch is a percentage of the face width. For example 20 on a 140 pixel
 				// face grows it by 28 pixels, 14 on each side.
-				int rStretch = (int)((float)((float)this.m_scaleStretch/100f)*(float)rc.Width);
+				int rStretch = (int)(this.m_scaleStretch/100f*rc.Width);
 				rc.Inflate(rStretch/2, rStretch/2);
 
 				int radius = rc.Width/2;
@@ -1241,8 +1241,8 @@ namespace Dratalin.HMI
 			// The offsets move the value text only for centred alignments, and for middle or
 			// bottom rows; TopLeft, TopRight and the left and right columns ignore the horizontal
 			// offset.
-			int hOffset = (int)((float)((float)this.m_horizontalOffset/100f)*(float)rc.Width);
-			int vOffset = (int)((float)((float)this.m_verticalOffset/100f)*(float)rc.Height);
+			int hOffset = (int)(this.m_horizontalOffset/100f*rc.Width);
+			int vOffset = (int)(this.m_verticalOffset/100f*rc.Height);
 
 			switch (this.m_displayValueAlign)
 			{
@@ -1305,7 +1305,7 @@ namespace Dratalin.HMI
 			// The value is mapped to a fraction of the span from MinValue to MaxValue and then to
 			// an angle past MinAngle. For example, with range 0 to 10 a value of 2.5 gives 0.25 of
 			// Range.
-			double percent = (((double)value - (double)this.m_scale.minValue)/((double)(this.m_scale.maxValue - this.m_scale.minValue)));
+			double percent = (value - (double)this.m_scale.minValue)/(double)(this.m_scale.maxValue - this.m_scale.minValue);
 			float angle = ((float)percent*this.m_scale.Range) + this.m_scale.MinAngle;
 			return (this.m_scale.DegreesToRadians(angle));
 		}
@@ -1321,13 +1321,13 @@ namespace Dratalin.HMI
 				fixedAngle -= 360;
 			}
 			float radians = this.m_scale.DegreesToRadians(fixedAngle);
-			float cos = (float)Math.Cos((double)radians);
-			float sin = (float)Math.Sin((double)radians);
+			float cos = (float)Math.Cos(radians);
+			float sin = (float)Math.Sin(radians);
 
 			Point cp = this.m_scale.CenterPoint;
 			// Screen Y grows downward, so a positive sine puts the point below the centre.
-			point.X = cp.X + (int)((float)radius*cos);
-			point.Y = this.m_scale.CenterPoint.Y + (int)((float)radius*sin);
+			point.X = cp.X + (int)(radius*cos);
+			point.Y = this.m_scale.CenterPoint.Y + (int)(radius*sin);
 
 			return point;
 		}

@@ -1411,7 +1411,7 @@ namespace Dratalin.HMI
 			double py=m_scaleRectangle.Bottom-percentOfScale*(m_scaleRectangle.Bottom-m_scaleRectangle.Top);
 			Point pt=Point.Empty;
 			pt.X=(m_barRectangle.Left+m_barRectangle.Right)/2;
-			pt.Y=(int)py-0;
+			pt.Y=(int)py;
 			return pt;
 		}
 	}
