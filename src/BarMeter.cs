@@ -970,8 +970,7 @@ namespace Dratalin.HMI
 		#region Support Methods
 		protected SizeF GetLabelSize(Graphics g, string label, Font font)
 		{
-			SizeF result = g.MeasureString(label, font);
-			return result;
+			return g.MeasureString(label, font);
 		}
 		protected Rectangle CalculateCaptionRectangle(Graphics g, Rectangle clientRectangle)
 		{

@@ -1324,9 +1324,8 @@ namespace Dratalin.HMI
 			float cos = (float)Math.Cos(radians);
 			float sin = (float)Math.Sin(radians);
 
-			Point cp = this.m_scale.CenterPoint;
 			// Screen Y grows downward, so a positive sine puts the point below the centre.
-			point.X = cp.X + (int)(radius*cos);
+			point.X = this.m_scale.CenterPoint.X + (int)(radius*cos);
 			point.Y = this.m_scale.CenterPoint.Y + (int)(radius*sin);
 
 			return point;

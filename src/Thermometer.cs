@@ -1064,8 +1064,7 @@ namespace Dratalin.HMI
 
 		protected SizeF GetLabelSize(Graphics g, string label, Font font)
 		{
-			SizeF textSize=g.MeasureString(label, font);
-			return textSize;
+			return g.MeasureString(label, font);
 		}
 
 		protected Rectangle CalculateCaptionRectangle(Graphics g, 
@@ -1098,8 +1097,7 @@ namespace Dratalin.HMI
 			// negative precision would make the format invalid.
 			string precString=string.Format("0:f{0}", this.m_displayValue.Precision);
 			string formatSpec="{" + precString + "}";
-			string str=string.Format(formatSpec, value);
-			return str;
+			return string.Format(formatSpec, value);
 		}
 
 		protected void DrawVerticalBar(Graphics g, Rectangle drawingRectangle)
@@ -1363,7 +1361,6 @@ namespace Dratalin.HMI
 		/// </summary>
 		protected void DrawDisplayValue(Graphics g, Rectangle rc)
 		{
-			Rectangle rcReturn=Rectangle.Empty;
 		}
 
 		protected Rectangle CalculateValueRectangle(Graphics g, 
