@@ -12,7 +12,7 @@ namespace Dratalin.HMI
 	public class CircularMeter : Control
 	{
 
-		#region " Code 
+		#region " Designer generated code "
 
 	//Control overrides dispose to clean up the component list.
 		protected override void Dispose(bool disposing)

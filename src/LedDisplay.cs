@@ -97,7 +97,7 @@ namespace Dratalin.HMI
 		}
 		#endregion
 
-		#region Overridden Methodsformat
+		#region Overridden Methods
 		/// <summary>
 		/// Assigns a new size to this Control.
 		/// </summary>
