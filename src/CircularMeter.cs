@@ -1061,14 +1061,14 @@ namespace Dratalin.HMI
 		{
 			// This builds a format such as "{0:f2}" for a precision of 2, so 3.14159 shows as
 			// "3.14".
-			string format = string.Format("0:f{0}", m_displayValue.Precision);
-			string display = "{" + format + "}";
-			return string.Format(display, value);
+			string pattern = string.Format("0:f{0}", m_displayValue.Precision);
+			string format = "{" + pattern + "}";
+			return string.Format(format, value);
 		}
 
-		protected void DrawMeter(Graphics g, Rectangle clientRectangle)
+		protected void DrawMeter(Graphics g, Rectangle meterRectangle)
 		{
-			Rectangle rc = clientRectangle;
+			Rectangle rc = meterRectangle;
 
 			// A full draw happens on the first paint, after any caller left m_repaint set, or
 			// whenever a face image is used; otherwise only the needle is erased and redrawn.
@@ -1098,12 +1098,12 @@ namespace Dratalin.HMI
 				}
 
 				// The face is centred in the width of the meter area.
-				rc.X = clientRectangle.X + (clientRectangle.Width - rc.Width)/2;
+				rc.X = meterRectangle.X + (meterRectangle.Width - rc.Width)/2;
 
 				// The offsets are percentages of the meter area. For example HorizontalOffset 10
 				// on a 200 pixel width moves the face 20 pixels.
-				int hOffset = (int)(this.m_horizontalOffset/100f*clientRectangle.Width);
-				int vOffset = (int)(this.m_verticalOffset/100f*clientRectangle.Height);
+				int hOffset = (int)(this.m_horizontalOffset/100f*meterRectangle.Width);
+				int vOffset = (int)(this.m_verticalOffset/100f*meterRectangle.Height);
 				rc.Offset(hOffset, vOffset);
 
 				// The stretch is a percentage of the face width. For example 20 on a 140 pixel

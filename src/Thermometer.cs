@@ -1194,15 +1194,12 @@ namespace Dratalin.HMI
 			System.Drawing.Point pt1, pt2;
 			Pen pBlack, pNormal, pLow, pHigh;
 
-			// Bar Border creation part
-			System.Drawing.Point ptLow=CalculateBarPosition(m_scale.LowAlarmValue);
-			lowAlarmPosition=ptLow.Y;
-
-			System.Drawing.Point ptHigh=CalculateBarPosition(m_scale.HighAlarmValue);
-			highAlarmPosition=ptHigh.Y;
-			pt1=new System.Drawing.Point();
-			// Only X is used here; the centre of m_barRectangle that CalculateBarPosition puts in
+			// Only Y is used here; the centre of m_barRectangle that CalculateBarPosition puts in
 			// X is not used.
+			lowAlarmPosition=CalculateBarPosition(m_scale.LowAlarmValue).Y;
+
+			highAlarmPosition=CalculateBarPosition(m_scale.HighAlarmValue).Y;
+			pt1=new System.Drawing.Point();
 			pt2=new System.Drawing.Point();
 
 			pt1.X=barRectangle.Left+2;
@@ -1265,11 +1262,9 @@ namespace Dratalin.HMI
 			m_barPosition=CalculateBarPosition(value);
 			int pos=m_barPosition.Y;
 
-			System.Drawing.Point ptLow=CalculateBarPosition(m_scale.LowAlarmValue);
-			int lowAlarmPosition=ptLow.Y;
+			int lowAlarmPosition=CalculateBarPosition(m_scale.LowAlarmValue).Y;
 
-			System.Drawing.Point ptHigh=CalculateBarPosition(m_scale.HighAlarmValue);
-			int highAlarmPosition=ptHigh.Y;
+			int highAlarmPosition=CalculateBarPosition(m_scale.HighAlarmValue).Y;
 
 			int left=barRectangle.Left+2;
 			int width=barRectangle.Right-left;
