@@ -18,7 +18,7 @@ namespace Dratalin.HMI
 	{
 		#region Field Declarations
 
-		// The caller reads these two directly, so they keep their plain names.
+		// CircularMeter reads these two directly.
 		internal decimal minValue = 0m;
 		internal decimal maxValue = 10m;
 

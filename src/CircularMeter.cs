@@ -162,7 +162,7 @@ namespace Dratalin.HMI
 
 						this.m_caption.Draw(g, m_caption.Rectangle);
 
-						// Calculate the new 'r' given the caption rectangle
+						// The meter area loses the caption height.
 						m_MeterRectangle.Height -= m_caption.Rectangle.Height;
 
 						// When the caption is on top, the meter moves down by the caption height;

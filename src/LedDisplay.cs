@@ -860,7 +860,7 @@ namespace Dratalin.HMI
 				}
 			}
 
-			// get size of each seg including and width if appropriate
+			// Each digit gets an equal share of the width.
 			int width = rc.Width / (int)m_Resolution;
 
 			Rectangle r = new Rectangle(rc.Left, rc.Top, width, rc.Height);

@@ -25,7 +25,7 @@ namespace Dratalin.HMI
 
 		#endregion
 
-		#region Pointer driver properties
+		#region Pointer properties
 
 		protected PointerStyle m_pointerStyle = PointerStyle.DualArrow;
 		[DefaultValue(PointerStyle.DualArrow)]
@@ -168,8 +168,8 @@ namespace Dratalin.HMI
 				}
 				else
 				{
-					// Vertical case mirrors the horizontal one: the line runs top to bottom at the
-					// horizontal centre and the arrows point inward from the top and bottom edges.
+					// On a horizontal scale the pointer mirrors that: the line runs top to bottom at
+					// the horizontal centre and the arrows point inward from the top and bottom edges.
 					int midPoint = rectangle.Left + rectangle.Width / 2;
 					g.DrawLine(pen, midPoint, rectangle.Top, midPoint, rectangle.Bottom);
 

@@ -54,7 +54,7 @@ namespace Dratalin.HMI
 		{
 			InitializeComponent();
 
-			// Make we meet min and max sizes
+			// Start at the default 60x200 size.
 			this.Size = new System.Drawing.Size(60, 200);
 
 			// Initialize Caption
@@ -145,7 +145,7 @@ namespace Dratalin.HMI
 			// On the first paint, if no size has been set, the control is forced back to 60x200.
 			if (!m_sizeInit)
 			{
-				// Make we meet max size
+				// Back to the default 60x200 size.
 				this.Size = new System.Drawing.Size(60, 200);
 				m_sizeInit=true;
 			}
@@ -1105,7 +1105,7 @@ namespace Dratalin.HMI
 			Pen pen;
 			SolidBrush brush;
 			m_scale.Placement=AxisPlacement.Left;
-			m_scaleRectangle=drawingRectangle; //Make ClientRect(Scale)At Top
+			m_scaleRectangle=drawingRectangle; // The scale starts from the whole drawing area
 
 			float labelWidth;
 			SizeF maxLabelDim=m_scale.GetMaxLabelSizeF(g);
