@@ -1022,7 +1022,7 @@ namespace Dratalin.HMI
 			m_scaleRectangle.Width = (int)(labelWidth + 0.5 * maxSize.Height);
 			m_scaleRectangle.Inflate(0, -7);
 			m_barRectangle = drawingRectangle;
-			// A BarWidth of zero or less fills the width left of the scale; a positive width
+			// A BarWidth of zero or less fills the width the scale leaves; a positive width
 			// right-aligns the bar and moves the scale next to it.
 			if (m_barWidth <= 0)
 			{

@@ -55,10 +55,9 @@ namespace Dratalin.HMI
 
 			base.OnResize (e);
 
-			// Ensure height and width are at least 20
-			this.Height = Math.Max(this.Height, 20);
 			// Both sides are held at 20 pixels or more; the border and the inset of 5 pixels on
 			// each side need room to fit.
+			this.Height = Math.Max(this.Height, 20);
 			this.Width = Math.Max(this.Width, 20);
 
 			this.Refresh();
@@ -379,7 +378,7 @@ namespace Dratalin.HMI
 		}
 
 		/// <summary>
-		/// Gets or sets the color of the gradient that is drawn for the background image.
+		/// Gets or sets the second color of the gradient that is drawn as the control's background.
 		/// </summary>
 		[Category("Appearance")]
 		[Description("The gradient background color of the control")]

@@ -215,7 +215,7 @@ namespace Dratalin.HMI
 			// Copy the bitmap in the buffer region to the control.
 			m_paintBuffer.Flush(false);
 
-			// Leave repaint on by default, so only a Value change paints with it off.
+			// Leave repaint on by default, so only a Value or colour change paints with it off.
 			m_repaint = true;
 		}
 

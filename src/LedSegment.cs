@@ -192,7 +192,7 @@ namespace Dratalin.HMI
 		}
 
 		/// <summary>
-		/// A hexagonal bar along y from x0 to x1, half its thickness either side, pointed at both
+		/// A hexagonal bar at height y from x0 to x1, half its thickness either side, pointed at both
 		/// ends and shortened by gap so it does not touch its neighbours.
 		/// </summary>
 		private PointF[] HorizontalBar(float x0, float x1, float y, float half, float gap)
@@ -209,7 +209,7 @@ namespace Dratalin.HMI
 		}
 
 		/// <summary>
-		/// A hexagonal bar along x from y0 to y1, as HorizontalBar turned upright.
+		/// A hexagonal bar at x from y0 to y1, as HorizontalBar turned upright.
 		/// </summary>
 		private PointF[] VerticalBar(float x, float y0, float y1, float half, float gap)
 		{

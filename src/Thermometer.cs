@@ -145,7 +145,6 @@ namespace Dratalin.HMI
 			// On the first paint, if no size has been set, the control is forced back to 60x200.
 			if (!m_sizeInit)
 			{
-				// Back to the default 60x200 size.
 				this.Size = new System.Drawing.Size(60, 200);
 				m_sizeInit=true;
 			}
@@ -253,7 +252,7 @@ namespace Dratalin.HMI
 					rcAll.Height-=m_displayValue.Rectangle.Height;
 				}
 
-				// Render value bar if rect is valid
+				// Render value bar
 				rcAll.Inflate(-6, -6);
 				DrawVerticalBar(g, rcAll);
 				if (m_displayValue.Visible && m_displayValue.Rectangle!=Rectangle.Empty)
@@ -1213,7 +1212,7 @@ namespace Dratalin.HMI
 			pHigh=new Pen(highColor);
 
 			// Draws one stripe per iteration from the bar bottom up to the value position: a
-			// coloured line, a black line one pixel above, then a two-pixel gap, so each step
+			// coloured line, a black line one pixel above, then a one-pixel gap, so each step
 			// climbs three pixels. Smaller Y is higher on screen, so the loop stops once the
 			// stripe passes m_barPosition.Y.
 			while(pt1.Y>=m_barPosition.Y)
