@@ -1121,8 +1121,7 @@ namespace Dratalin.HMI
 
 				// Draw the pointer
 				float radians = CalculatePointerAngle(m_internalValue);
-				int pointerRadius = this.m_scale.Radius;
-				Point pointerPoint = this.CalculatePointOnMeter(pointerRadius, this.m_scale.RadiansToDegrees(radians));
+				Point pointerPoint = this.CalculatePointOnMeter(this.m_scale.Radius, this.m_scale.RadiansToDegrees(radians));
 
 				// Draw a little shadow
 				Point lineStart = this.m_scale.CenterPoint;
@@ -1161,8 +1160,7 @@ namespace Dratalin.HMI
 			{
 				// Erase the old pointer
 				float oldRadians = CalculatePointerAngle(m_oldValue);
-				int oldRadius = this.m_scale.Radius;
-				Point oldPointerPoint = this.CalculatePointOnMeter(oldRadius, this.m_scale.RadiansToDegrees(oldRadians));
+				Point oldPointerPoint = this.CalculatePointOnMeter(this.m_scale.Radius, this.m_scale.RadiansToDegrees(oldRadians));
 
 				Point oldLineStart = this.m_scale.CenterPoint;
 				Point oldLineEnd = oldPointerPoint;
@@ -1190,8 +1188,7 @@ namespace Dratalin.HMI
 
 				// Draw the pointer
 				float radians = CalculatePointerAngle(m_internalValue);
-				int pointerRadius = this.m_scale.Radius;
-				Point pointerPoint = this.CalculatePointOnMeter(pointerRadius, this.m_scale.RadiansToDegrees(radians));
+				Point pointerPoint = this.CalculatePointOnMeter(this.m_scale.Radius, this.m_scale.RadiansToDegrees(radians));
 
 				// Draw a little shadow
 				Point lineStart = this.m_scale.CenterPoint;
