@@ -903,7 +903,7 @@ namespace Dratalin.HMI
 
 			char separator;
 
-			// fill with blanks if it has fewer segments than the value string requires
+			// fill with blanks if there are more segments than the value string requires
 			if(count < m_Segments.Length)
 			{
 				// Short strings are right-aligned. With six digits and "12.5" (count 3), digits 0
@@ -925,7 +925,7 @@ namespace Dratalin.HMI
 				// here, while the counts above match the whole separator string.
 				separator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0];
 				
-				// test for decimal point one past the current segment
+				// test for decimal point one past the current character
 				if ((sourcePosition+1<values.Length) && (values[sourcePosition+1] == separator))
 				{
 					m_Segments[i].DecimalPoint = true;

@@ -1288,8 +1288,8 @@ namespace Dratalin.HMI
 			else if (m_scale.LowAlarmEnable)
 			{
 				// When the value has reached the low alarm level, the low colour fills only from
-				// the low boundary down, and the part above it is filled again with the normal or
-				// high colour.
+				// the low boundary down, and the part above it is filled with the normal colour,
+				// topped by the high colour when the value is above an enabled high alarm.
 				if(value>=m_scale.LowAlarmValue)
 				{
 					// Fill in low alarm part
