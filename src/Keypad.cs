@@ -287,7 +287,7 @@ namespace Dratalin.HMI
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible),
 		Category("Appearance"), Description("The color used for the control's background"),
-		DefaultValue((string)null)]
+		DefaultValue(null)]
 		public override Color BackColor
 		{
 			get
