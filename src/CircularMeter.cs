@@ -1301,8 +1301,8 @@ namespace Dratalin.HMI
 			// The value is mapped to a fraction of the span from MinValue to MaxValue and then to
 			// an angle past MinAngle. For example, with range 0 to 10 a value of 2.5 gives 0.25 of
 			// Range.
-			double percent = (value - (double)this.m_scale.minValue)/(double)(this.m_scale.maxValue - this.m_scale.minValue);
-			float angle = ((float)percent*this.m_scale.Range) + this.m_scale.MinAngle;
+			double fraction = (value - (double)this.m_scale.minValue)/(double)(this.m_scale.maxValue - this.m_scale.minValue);
+			float angle = ((float)fraction*this.m_scale.Range) + this.m_scale.MinAngle;
 			return (this.m_scale.DegreesToRadians(angle));
 		}
 
