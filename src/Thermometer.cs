@@ -244,10 +244,10 @@ namespace Dratalin.HMI
 				}
 			
 				// Draw Display
-				string str = GetDisplayValue(m_internalValue);
+				string valueString = GetDisplayValue(m_internalValue);
 				if (m_displayValue.Visible)
 				{
-					m_displayValue.Rectangle=CalculateValueRectangle(g, rcAll, m_caption.Rectangle, str);
+					m_displayValue.Rectangle=CalculateValueRectangle(g, rcAll, m_caption.Rectangle, valueString);
 					m_displayValue.Rectangle.Offset(0, -2);
 					rcAll.Height-=m_displayValue.Rectangle.Height;
 				}
@@ -257,7 +257,7 @@ namespace Dratalin.HMI
 				DrawVerticalBar(g, rcAll);
 				if (m_displayValue.Visible && m_displayValue.Rectangle!=Rectangle.Empty)
 				{
-					m_displayValue.Draw(g, m_displayValue.Rectangle, str);
+					m_displayValue.Draw(g, m_displayValue.Rectangle, valueString);
 				}
 			}
 			catch
@@ -1383,23 +1383,23 @@ namespace Dratalin.HMI
 			double min=(double)m_scale.MinValue;
 			double max=(double)m_scale.MaxValue;
 
-			double percentOfScale;
+			double fractionOfScale;
 			// A zero-width range would divide by zero, so the position falls back to the bottom of
 			// the scale.
 			if (max-min!=0)
 			{
-				percentOfScale=(barValue-min)/(max-min);
+				fractionOfScale=(barValue-min)/(max-min);
 			}
 			else
 			{
-				percentOfScale=0;
+				fractionOfScale=0;
 			}
 
 			// Maps the value linearly onto the scale rectangle, not the bar rectangle, so bar
 			// height matches the tick marks. For example, with min 0, max 100, value 30, Top 10
 			// and Bottom 210, py = 210 - 0.3*200 = 150. Values outside the range are not clamped
 			// here, so alarm values beyond the range give positions outside the scale.
-			double py=m_scaleRectangle.Bottom-percentOfScale*(m_scaleRectangle.Bottom-m_scaleRectangle.Top);
+			double py=m_scaleRectangle.Bottom-fractionOfScale*(m_scaleRectangle.Bottom-m_scaleRectangle.Top);
 			Point pt=Point.Empty;
 			pt.X=(m_barRectangle.Left+m_barRectangle.Right)/2;
 			pt.Y=(int)py;
