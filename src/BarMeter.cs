@@ -1442,16 +1442,16 @@ namespace Dratalin.HMI
 		{
 			double minValue = (double)m_scale.MinValue;
 			double maxValue = (double)m_scale.MaxValue;
-			double scaleValue;
+			double fraction;
 			// A zero span (MinValue equal to MaxValue) would divide by zero, so every value is
 			// then placed at the minimum end.
 			if (maxValue - minValue != 0.0)
 			{
-				scaleValue = (barValue - minValue) / (maxValue - minValue);
+				fraction = (barValue - minValue) / (maxValue - minValue);
 			}
 			else
 			{
-				scaleValue = 0.0;
+				fraction = 0.0;
 			}
 			// The axis follows m_orientation set in OnResize, as does the bar layout OnPaint
 			// chooses.
@@ -1459,7 +1459,7 @@ namespace Dratalin.HMI
 			{
 				// Screen Y grows downward, so the minimum sits at the scale's bottom and larger
 				// values move up.
-				double y = m_scaleRectangle.Bottom - scaleValue * (m_scaleRectangle.Bottom - m_scaleRectangle.Top);
+				double y = m_scaleRectangle.Bottom - fraction * (m_scaleRectangle.Bottom - m_scaleRectangle.Top);
 				Point result = Point.Empty;
 				result.X = (m_barRectangle.Left + m_barRectangle.Right) / 2;
 				result.Y = (int)y;
@@ -1467,7 +1467,7 @@ namespace Dratalin.HMI
 			}
 			else
 			{
-				double x = m_scaleRectangle.Left + scaleValue * (m_scaleRectangle.Right - m_scaleRectangle.Left);
+				double x = m_scaleRectangle.Left + fraction * (m_scaleRectangle.Right - m_scaleRectangle.Left);
 				Point result = Point.Empty;
 				result.Y = (m_barRectangle.Top + m_barRectangle.Bottom) / 2;
 				result.X = (int)x;

@@ -1383,23 +1383,23 @@ namespace Dratalin.HMI
 			double min=(double)m_scale.MinValue;
 			double max=(double)m_scale.MaxValue;
 
-			double fractionOfScale;
+			double fraction;
 			// A zero-width range would divide by zero, so the position falls back to the bottom of
 			// the scale.
 			if (max-min!=0)
 			{
-				fractionOfScale=(barValue-min)/(max-min);
+				fraction=(barValue-min)/(max-min);
 			}
 			else
 			{
-				fractionOfScale=0;
+				fraction=0;
 			}
 
 			// Maps the value linearly onto the scale rectangle, not the bar rectangle, so bar
 			// height matches the tick marks. For example, with min 0, max 100, value 30, Top 10
 			// and Bottom 210, py = 210 - 0.3*200 = 150. Values outside the range are not clamped
 			// here, so alarm values beyond the range give positions outside the scale.
-			double py=m_scaleRectangle.Bottom-fractionOfScale*(m_scaleRectangle.Bottom-m_scaleRectangle.Top);
+			double py=m_scaleRectangle.Bottom-fraction*(m_scaleRectangle.Bottom-m_scaleRectangle.Top);
 			Point pt=Point.Empty;
 			pt.X=(m_barRectangle.Left+m_barRectangle.Right)/2;
 			pt.Y=(int)py;
