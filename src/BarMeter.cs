@@ -323,17 +323,17 @@ namespace Dratalin.HMI
 					// is ignored.
 					if (objType.IsArray)
 					{
-						Array theArray = (value as Array);
-						int rank = theArray.Rank;
-						if (rank == 1 && theArray.Length > 0)
+						Array array = (value as Array);
+						int rank = array.Rank;
+						if (rank == 1 && array.Length > 0)
 						{
-							int length = theArray.Length;
+							int length = array.Length;
 							double sum = 0.0;
 							for (int i=0; i < length; i++)
 							{
 								try
 								{
-									sum += (double)Convert.ChangeType(theArray.GetValue(i), TypeCode.Double, null);
+									sum += (double)Convert.ChangeType(array.GetValue(i), TypeCode.Double, null);
 								}
 								catch 
 								{

@@ -295,12 +295,12 @@ namespace Dratalin.HMI
 						if (rank==1 && array.Length>0)
 						{
 							int length=array.Length;
-							double doubleSum=0;
+							double sum=0;
 							for (int i=0;i<length;i++)
 							{
 								try
 								{
-									doubleSum+=(double)System.Convert.ChangeType(array.GetValue(i), TypeCode.Double);
+									sum+=(double)System.Convert.ChangeType(array.GetValue(i), TypeCode.Double);
 								}
 								catch
 								{
@@ -310,7 +310,7 @@ namespace Dratalin.HMI
 								}
 							}
 							// The average is clamped to MinValue..MaxValue, like a single value.
-							m_value=System.Math.Min(System.Math.Max(doubleSum/length, (double) m_scale.MinValue), (double) m_scale.MaxValue);
+							m_value=System.Math.Min(System.Math.Max(sum/length, (double) m_scale.MinValue), (double) m_scale.MaxValue);
 						}
 					}
 					else
