@@ -169,19 +169,16 @@ namespace Dratalin.HMI
 			//Main Background     
 			SolidBrush b = new SolidBrush(BackColor);
 
-			Rectangle r;
-
 			try
 			{
 				g.FillRectangle(b, rc);
 
-				r = rc;
 				if (m_BorderStyle != BorderStyle.None)
 				{
 					b.Dispose();
 					b = new SolidBrush(m_BorderColor);
-					g.FillRectangle(b, r.Left, r.Top, r.Width, m_BorderSize);
-					g.FillRectangle(b, r.Left, r.Top, m_BorderSize, r.Height);
+					g.FillRectangle(b, rc.Left, rc.Top, rc.Width, m_BorderSize);
+					g.FillRectangle(b, rc.Left, rc.Top, m_BorderSize, rc.Height);
 
 					if (m_BorderStyle == BorderStyle.Fixed3D)
 					{
@@ -191,8 +188,8 @@ namespace Dratalin.HMI
 
 					// Bottom and right edges use the shadow colour only for Fixed3D; otherwise all
 					// four sides share BorderColor.
-					g.FillRectangle(b, r.Left, r.Bottom - m_BorderSize, r.Width, m_BorderSize);
-					g.FillRectangle(b, r.Right - m_BorderSize, r.Top + m_BorderSize, m_BorderSize, r.Height - m_BorderSize);
+					g.FillRectangle(b, rc.Left, rc.Bottom - m_BorderSize, rc.Width, m_BorderSize);
+					g.FillRectangle(b, rc.Right - m_BorderSize, rc.Top + m_BorderSize, m_BorderSize, rc.Height - m_BorderSize);
 				}
 				DrawButtons(g);
 			}
