@@ -383,9 +383,9 @@ namespace Dratalin.HMI
 				Rectangle rcButton = new Rectangle(x, y, width, height);
 
 				int colCount = 0;
-				foreach(KeypadButton b in m_Buttons)
+				foreach(KeypadButton button in m_Buttons)
 				{
-					b.Resize(rcButton);
+					button.Resize(rcButton);
 					colCount++;
 					if (colCount == m_Columns)
 					{
@@ -407,9 +407,9 @@ namespace Dratalin.HMI
 		{
 			if (m_Buttons != null && m_Buttons.Count > 0)
 			{
-				foreach(KeypadButton b in m_Buttons)
+				foreach(KeypadButton button in m_Buttons)
 				{
-					b.Draw(g);
+					button.Draw(g);
 				}
 			}
 		}
