@@ -145,9 +145,6 @@ namespace Dratalin.HMI
 
 					if (m_pointerStyle != PointerStyle.Line)
 					{
-						pen.Dispose();
-						pen = new Pen(m_color);
-
 						Point[] points = new Point[3];
 						//left arrow
 						points[0] = new Point(rectangle.Left + Size, midPoint);
