@@ -74,7 +74,7 @@ namespace Dratalin.HMI
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			// If no size was ever set, the first paint sets 150 by 150.
-			if (m_sizeInit == false)
+			if (!m_sizeInit)
 			{
 				this.Size = new Size(150,150);
 				m_sizeInit = true;
@@ -125,7 +125,7 @@ namespace Dratalin.HMI
 				// The background, border and caption are drawn again only on a full repaint; when
 				// the Value setter clears m_repaint, the buffered bitmap is reused as it is and
 				// m_MeterRectangle and m_centerPoint keep their last values.
-				if ((m_repaint) || (!this.m_init))
+				if (m_repaint || !this.m_init)
 				{
 					GradientHelper.FillGradientRectangle(g, rc, BackColor, this.m_BackgroundGradientColor, this.m_BackgroundGradient, this.Site);
 
@@ -296,7 +296,7 @@ namespace Dratalin.HMI
 				{
 					// A one-dimensional array is shown as the mean of its elements. For example
 					// {2, 4, 9} gives 5.
-					if ((value.GetType()).IsArray == true)
+					if (value.GetType().IsArray)
 					{
 						Array array = value as Array;
 						int rank = array.Rank;
@@ -1071,7 +1071,7 @@ namespace Dratalin.HMI
 
 			// A full draw happens on the first paint, after any caller left m_repaint set, or
 			// whenever a face image is used; otherwise only the needle is erased and redrawn.
-			if ((this.m_repaint == true) || (this.m_init == false) || (m_scale.MeterFaceImage != null))
+			if (this.m_repaint || !this.m_init || (m_scale.MeterFaceImage != null))
 			{
 				// The face is kept 5 pixels inside the meter area and made square on its shorter
 				// side.
@@ -1303,7 +1303,7 @@ namespace Dratalin.HMI
 			// Range.
 			double fraction = (value - (double)this.m_scale.minValue)/(double)(this.m_scale.maxValue - this.m_scale.minValue);
 			float angle = ((float)fraction*this.m_scale.Range) + this.m_scale.MinAngle;
-			return (this.m_scale.DegreesToRadians(angle));
+			return this.m_scale.DegreesToRadians(angle);
 		}
 
 		protected Point CalculatePointOnMeter(int radius, float angle)
