@@ -317,13 +317,12 @@ namespace Dratalin.HMI
 				// Null is ignored and leaves the value and display unchanged.
 				if (value != null)
 				{
-					Type objType = value.GetType();
 					// A one-dimensional array is shown as its average, clamped like a single
 					// value. An empty array, or one with an element that cannot become a double,
 					// is ignored.
-					if (objType.IsArray)
+					if (value.GetType().IsArray)
 					{
-						Array array = (value as Array);
+						Array array = value as Array;
 						int rank = array.Rank;
 						if (rank == 1 && array.Length > 0)
 						{

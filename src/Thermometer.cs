@@ -285,10 +285,9 @@ namespace Dratalin.HMI
 				// A null value is ignored, leaving the current value and display unchanged.
 				if (value!=null)
 				{
-					Type t=value.GetType();
 					// A one-dimensional array is shown as its mean. For example, {10, 20, 30}
 					// gives 20. Empty arrays and arrays of other ranks are ignored.
-					if (t.IsArray)
+					if (value.GetType().IsArray)
 					{
 						Array array=value as Array;
 						int rank=array.Rank;
