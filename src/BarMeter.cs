@@ -323,8 +323,7 @@ namespace Dratalin.HMI
 					if (value.GetType().IsArray)
 					{
 						Array array = value as Array;
-						int rank = array.Rank;
-						if (rank == 1 && array.Length > 0)
+						if (array.Rank == 1 && array.Length > 0)
 						{
 							int length = array.Length;
 							double sum = 0.0;
