@@ -174,16 +174,14 @@ namespace Dratalin.HMI
 				// first paint the background
 				GradientHelper.FillGradientRectangle(g, rc, BackColor, m_BackgroundGradientColor, m_BackgroundGradient, Site);
 
-				Rectangle rect = rc;
-
 				// Next Paint the border if specified
 				if (m_BorderStyle != BorderStyle.None )
 				{
 					brush.Dispose();
 					brush = new SolidBrush(m_BorderColor);
 
-					g.FillRectangle(brush, rect.Left, rect.Top, rect.Width, m_BorderSize);
-					g.FillRectangle(brush, rect.Left, rect.Top, m_BorderSize, rect.Height);
+					g.FillRectangle(brush, rc.Left, rc.Top, rc.Width, m_BorderSize);
+					g.FillRectangle(brush, rc.Left, rc.Top, m_BorderSize, rc.Height);
 					
 					if (this.m_BorderStyle == BorderStyle.Fixed3D)
 					{
@@ -193,8 +191,8 @@ namespace Dratalin.HMI
 
 					// With Fixed3D, the bottom and right edges use the shadow colour so the panel
 					// looks raised. Other styles draw all four edges in the border colour.
-					g.FillRectangle(brush, rect.Left, rect.Bottom - m_BorderSize, rect.Width, m_BorderSize);
-					g.FillRectangle(brush, rect.Right - m_BorderSize, rect.Top + m_BorderSize, m_BorderSize, rect.Height - m_BorderSize);
+					g.FillRectangle(brush, rc.Left, rc.Bottom - m_BorderSize, rc.Width, m_BorderSize);
+					g.FillRectangle(brush, rc.Right - m_BorderSize, rc.Top + m_BorderSize, m_BorderSize, rc.Height - m_BorderSize);
 				}
 
 				// Next the Captions and units 
