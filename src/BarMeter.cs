@@ -208,7 +208,6 @@ namespace Dratalin.HMI
 				}
 
 				// paint border
-				Rectangle outerBorder = rcAll;
 				Rectangle drawingRectangle = rcAll;
 				if (m_BorderStyle != BorderStyle.None)
 				{
@@ -216,8 +215,8 @@ namespace Dratalin.HMI
 					{
 						br.Dispose();
 						br = new SolidBrush(m_BorderColor);
-						g.FillRectangle(br, outerBorder.Left, outerBorder.Top, outerBorder.Width, m_BorderSize);
-						g.FillRectangle(br, outerBorder.Left, outerBorder.Top, m_BorderSize, outerBorder.Height);
+						g.FillRectangle(br, rcAll.Left, rcAll.Top, rcAll.Width, m_BorderSize);
+						g.FillRectangle(br, rcAll.Left, rcAll.Top, m_BorderSize, rcAll.Height);
 						if (m_BorderStyle == BorderStyle.Fixed3D)
 						{
 							br.Dispose();
@@ -225,8 +224,8 @@ namespace Dratalin.HMI
 						}
 						// With Fixed3D the bottom and right edges use the shadow colour; with
 						// other styles the border colour brush is reused for all four edges.
-						g.FillRectangle(br, outerBorder.Left, outerBorder.Bottom - m_BorderSize, outerBorder.Width, m_BorderSize);
-						g.FillRectangle(br, outerBorder.Right - m_BorderSize, outerBorder.Top + m_BorderSize, m_BorderSize, outerBorder.Height - m_BorderSize);
+						g.FillRectangle(br, rcAll.Left, rcAll.Bottom - m_BorderSize, rcAll.Width, m_BorderSize);
+						g.FillRectangle(br, rcAll.Right - m_BorderSize, rcAll.Top + m_BorderSize, m_BorderSize, rcAll.Height - m_BorderSize);
 					}
 					// Later layout works inside the border so nothing overdraws it.
 					drawingRectangle.Inflate(-m_BorderSize, -m_BorderSize);

@@ -134,20 +134,19 @@ namespace Dratalin.HMI
 						g.DrawImage(m_BackgroundImage, rc, new Rectangle(0, 0, this.m_BackgroundImage.Width, this.m_BackgroundImage.Height), GraphicsUnit.Pixel);
 					}
 
-					Rectangle rcBorder = rc;
 					if (this.m_BorderStyle != BorderStyle.None)
 					{
 						brush.Dispose();
 						brush = new SolidBrush(this.m_BorderColor);
-						g.FillRectangle(brush, rcBorder.Left, rcBorder.Top, rcBorder.Width, m_BorderSize);
-						g.FillRectangle(brush, rcBorder.Left, rcBorder.Top, m_BorderSize, rcBorder.Height);
+						g.FillRectangle(brush, rc.Left, rc.Top, rc.Width, m_BorderSize);
+						g.FillRectangle(brush, rc.Left, rc.Top, m_BorderSize, rc.Height);
 						if (BorderStyle == BorderStyle.Fixed3D)
 						{
 							brush.Dispose();
 							brush = new SolidBrush(this.m_BorderShadowColor);
 						}
-						g.FillRectangle(brush, rcBorder.Left, rcBorder.Bottom - m_BorderSize, rcBorder.Width, m_BorderSize);
-						g.FillRectangle(brush, rcBorder.Right - m_BorderSize, rcBorder.Top + m_BorderSize, m_BorderSize, rcBorder.Height - m_BorderSize);
+						g.FillRectangle(brush, rc.Left, rc.Bottom - m_BorderSize, rc.Width, m_BorderSize);
+						g.FillRectangle(brush, rc.Right - m_BorderSize, rc.Top + m_BorderSize, m_BorderSize, rc.Height - m_BorderSize);
 					}
 
 					// The meter area is the client area less the border, and less the caption

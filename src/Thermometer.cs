@@ -205,7 +205,6 @@ namespace Dratalin.HMI
 					g.Clip=oldClip;
 				}
 
-				Rectangle rcBorder=clientRectangle;
 				Rectangle rcAll=clientRectangle;
 
 				if (m_BorderStyle!=BorderStyle.None)
@@ -214,16 +213,16 @@ namespace Dratalin.HMI
 					{
 						brush.Dispose();
 						brush=new SolidBrush(m_BorderColor);
-						g.FillRectangle(brush, rcBorder.Left, rcBorder.Top, rcBorder.Width, m_BorderSize);
-						g.FillRectangle(brush, rcBorder.Left, rcBorder.Top, m_BorderSize, rcBorder.Height);
+						g.FillRectangle(brush, clientRectangle.Left, clientRectangle.Top, clientRectangle.Width, m_BorderSize);
+						g.FillRectangle(brush, clientRectangle.Left, clientRectangle.Top, m_BorderSize, clientRectangle.Height);
 
 						if (m_BorderStyle==BorderStyle.Fixed3D)
 						{
 							brush.Dispose();
 							brush=new SolidBrush(m_BorderShadowColor);
 						}
-						g.FillRectangle(brush, rcBorder.Left, rcBorder.Bottom - m_BorderSize, rcBorder.Width, m_BorderSize);
-						g.FillRectangle(brush, rcBorder.Right - m_BorderSize, rcBorder.Top + m_BorderSize, m_BorderSize, rcBorder.Height - m_BorderSize);
+						g.FillRectangle(brush, clientRectangle.Left, clientRectangle.Bottom - m_BorderSize, clientRectangle.Width, m_BorderSize);
+						g.FillRectangle(brush, clientRectangle.Right - m_BorderSize, clientRectangle.Top + m_BorderSize, m_BorderSize, clientRectangle.Height - m_BorderSize);
 					}
 					// Layout shrinks past the border even when it is not repainted, so the
 					// rectangles stay the same in both modes.
