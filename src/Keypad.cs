@@ -367,7 +367,7 @@ namespace Dratalin.HMI
 				// Rows round up: 12 buttons in 3 columns gives 4 rows, 10 buttons gives 4 rows
 				// with one button in the last row. Columns 0 makes this and the width below fail.
 				int rows = (int) System.Math.Ceiling(m_Buttons.Count / (double)m_Columns);
-				Rectangle rcContainer = new Rectangle(rc.X, rc.Y, rc.Width, rc.Height);
+				Rectangle rcContainer = rc;
 				if (m_BorderStyle != BorderStyle.None)
 				{
 					rcContainer.Inflate(-m_BorderSize, -m_BorderSize);
