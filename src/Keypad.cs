@@ -167,40 +167,40 @@ namespace Dratalin.HMI
 			}
 
 			//Main Background     
-			SolidBrush b = new SolidBrush(BackColor);
+			SolidBrush brush = new SolidBrush(BackColor);
 
 			try
 			{
-				g.FillRectangle(b, rc);
+				g.FillRectangle(brush, rc);
 
 				if (m_BorderStyle != BorderStyle.None)
 				{
-					b.Dispose();
-					b = new SolidBrush(m_BorderColor);
-					g.FillRectangle(b, rc.Left, rc.Top, rc.Width, m_BorderSize);
-					g.FillRectangle(b, rc.Left, rc.Top, m_BorderSize, rc.Height);
+					brush.Dispose();
+					brush = new SolidBrush(m_BorderColor);
+					g.FillRectangle(brush, rc.Left, rc.Top, rc.Width, m_BorderSize);
+					g.FillRectangle(brush, rc.Left, rc.Top, m_BorderSize, rc.Height);
 
 					if (m_BorderStyle == BorderStyle.Fixed3D)
 					{
-						b.Dispose();
-						b = new SolidBrush(m_BorderShadowColor);
+						brush.Dispose();
+						brush = new SolidBrush(m_BorderShadowColor);
 					}
 
 					// Bottom and right edges use the shadow colour only for Fixed3D; otherwise all
 					// four sides share BorderColor.
-					g.FillRectangle(b, rc.Left, rc.Bottom - m_BorderSize, rc.Width, m_BorderSize);
-					g.FillRectangle(b, rc.Right - m_BorderSize, rc.Top + m_BorderSize, m_BorderSize, rc.Height - m_BorderSize);
+					g.FillRectangle(brush, rc.Left, rc.Bottom - m_BorderSize, rc.Width, m_BorderSize);
+					g.FillRectangle(brush, rc.Right - m_BorderSize, rc.Top + m_BorderSize, m_BorderSize, rc.Height - m_BorderSize);
 				}
 				DrawButtons(g);
 			}
 			catch
 			{
-				b.Dispose();
-				b = new SolidBrush(BackColor);
-				g.FillRectangle(b, ClientRectangle);
+				brush.Dispose();
+				brush = new SolidBrush(BackColor);
+				g.FillRectangle(brush, ClientRectangle);
 			}
 
-			b.Dispose();
+			brush.Dispose();
 
 			m_paintBuffer.Flush(false);
 		}

@@ -133,7 +133,7 @@ namespace Dratalin.HMI
 		{
 			if (m_visible)
 			{
-				SolidBrush b = new SolidBrush(m_color);
+				SolidBrush brush = new SolidBrush(m_color);
 				Pen pen = new Pen(m_lineColor);
 
 				if (vertical)
@@ -150,7 +150,7 @@ namespace Dratalin.HMI
 						points[0] = new Point(rectangle.Left + Size, midPoint);
 						points[1] = new Point(rectangle.Left, midPoint + Size / 2);
 						points[2] = new Point(rectangle.Left, midPoint - Size / 2);
-						g.FillPolygon(b, points);
+						g.FillPolygon(brush, points);
 						//right arrow
 						if (m_pointerStyle == PointerStyle.DualArrow)
 						{
@@ -159,7 +159,7 @@ namespace Dratalin.HMI
 							// column; Rectangle.Right is one past the rightmost pixel.
 							points[1] = new Point(rectangle.Right + 1, midPoint + Size / 2);
 							points[2] = new Point(rectangle.Right + 1, midPoint - Size / 2);
-							g.FillPolygon(b, points);
+							g.FillPolygon(brush, points);
 						}
 					}
 				}
@@ -177,20 +177,20 @@ namespace Dratalin.HMI
 						points[0] = new Point(midPoint, rectangle.Top + Size);
 						points[1] = new Point(midPoint + Size / 2, rectangle.Top);
 						points[2] = new Point(midPoint - Size / 2, rectangle.Top);
-						g.FillPolygon(b, points);
+						g.FillPolygon(brush, points);
 						if (m_pointerStyle == PointerStyle.DualArrow)
 						{
 							//bottom arrow
 							points[0] = new Point(midPoint, rectangle.Bottom - Size - 1);
 							points[1] = new Point(midPoint + Size / 2, rectangle.Bottom + 1);
 							points[2] = new Point(midPoint - Size / 2, rectangle.Bottom + 1);
-							g.FillPolygon(b, points);
+							g.FillPolygon(brush, points);
 						}
 					}
 				}
 
 				pen.Dispose();
-				b.Dispose();
+				brush.Dispose();
 			}
 		}
 	}
