@@ -186,7 +186,7 @@ namespace Dratalin.HMI
             Graphics g = m_paintBuffer.Graphics;
 
 			// paint canvas
-			SolidBrush br = new SolidBrush(this.BackColor); 
+			SolidBrush brush = new SolidBrush(this.BackColor); 
 			try
 			{
 				Region oldReg;
@@ -213,19 +213,19 @@ namespace Dratalin.HMI
 				{
 					if (m_repaint)
 					{
-						br.Dispose();
-						br = new SolidBrush(m_BorderColor);
-						g.FillRectangle(br, rcAll.Left, rcAll.Top, rcAll.Width, m_BorderSize);
-						g.FillRectangle(br, rcAll.Left, rcAll.Top, m_BorderSize, rcAll.Height);
+						brush.Dispose();
+						brush = new SolidBrush(m_BorderColor);
+						g.FillRectangle(brush, rcAll.Left, rcAll.Top, rcAll.Width, m_BorderSize);
+						g.FillRectangle(brush, rcAll.Left, rcAll.Top, m_BorderSize, rcAll.Height);
 						if (m_BorderStyle == BorderStyle.Fixed3D)
 						{
-							br.Dispose();
-							br = new SolidBrush(m_BorderShadowColor);
+							brush.Dispose();
+							brush = new SolidBrush(m_BorderShadowColor);
 						}
 						// With Fixed3D the bottom and right edges use the shadow colour; with
 						// other styles the border colour brush is reused for all four edges.
-						g.FillRectangle(br, rcAll.Left, rcAll.Bottom - m_BorderSize, rcAll.Width, m_BorderSize);
-						g.FillRectangle(br, rcAll.Right - m_BorderSize, rcAll.Top + m_BorderSize, m_BorderSize, rcAll.Height - m_BorderSize);
+						g.FillRectangle(brush, rcAll.Left, rcAll.Bottom - m_BorderSize, rcAll.Width, m_BorderSize);
+						g.FillRectangle(brush, rcAll.Right - m_BorderSize, rcAll.Top + m_BorderSize, m_BorderSize, rcAll.Height - m_BorderSize);
 					}
 					// Later layout works inside the border so nothing overdraws it.
 					drawingRectangle.Inflate(-m_BorderSize, -m_BorderSize);
@@ -286,12 +286,12 @@ namespace Dratalin.HMI
 			}
 			catch
 			{
-				br.Dispose();
-				br = new SolidBrush(this.BackColor);
-				g.FillRectangle(br, ClientRectangle);
+				brush.Dispose();
+				brush = new SolidBrush(this.BackColor);
+				g.FillRectangle(brush, ClientRectangle);
 			}
 
-			br.Dispose();
+			brush.Dispose();
             m_paintBuffer.Flush(false);
 			// Reset so the next paint is full unless it again arrives with the exact partial
 			// invalidation rectangle.
@@ -1038,13 +1038,13 @@ namespace Dratalin.HMI
 				m_scale.Draw(g, m_scaleRectangle);
 			}
 			GradientHelper.FillGradientRectangle(g, m_barRectangle, m_barBackColor, m_barBackGradientColor, m_barBackgroundGradient, this.Site);
-			Pen pn = new Pen(m_BorderColor);
-			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Top);
-			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Left, m_barRectangle.Bottom);
-			pn.Dispose();
-			pn = new Pen(m_BorderShadowColor);
-			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Bottom, m_barRectangle.Right, m_barRectangle.Bottom);
-			g.DrawLine(pn, m_barRectangle.Right, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Bottom);
+			Pen pen = new Pen(m_BorderColor);
+			g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Top);
+			g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Left, m_barRectangle.Bottom);
+			pen.Dispose();
+			pen = new Pen(m_BorderShadowColor);
+			g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Bottom, m_barRectangle.Right, m_barRectangle.Bottom);
+			g.DrawLine(pen, m_barRectangle.Right, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Bottom);
 			if (m_QuickDrawMode)
 			{
 				DrawQuickBarV(g, m_barRectangle, m_value);
@@ -1053,7 +1053,7 @@ namespace Dratalin.HMI
 			{
 				DrawBarV(g, m_barRectangle, m_value, m_scale.LowAlarmColor, m_scale.HighAlarmColor, m_barColor);
 			}
-			pn.Dispose();
+			pen.Dispose();
 		}
 		protected void DrawBarV(Graphics g, Rectangle barRectangle, double value, Color lowColor, Color highColor, Color normalColor)
 		{
@@ -1246,13 +1246,13 @@ namespace Dratalin.HMI
 				m_scale.Draw(g, m_scaleRectangle);
 			}
 			GradientHelper.FillGradientRectangle(g, m_barRectangle, m_barBackColor, m_barBackGradientColor, m_barBackgroundGradient, this.Site);
-			Pen pn = new Pen(m_BorderColor);
-			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Top);
-			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Left, m_barRectangle.Bottom);
-			pn.Dispose();
-			pn = new Pen(m_BorderShadowColor);
-			g.DrawLine(pn, m_barRectangle.Left, m_barRectangle.Bottom, m_barRectangle.Right, m_barRectangle.Bottom);
-			g.DrawLine(pn, m_barRectangle.Right, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Bottom);
+			Pen pen = new Pen(m_BorderColor);
+			g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Top);
+			g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Left, m_barRectangle.Bottom);
+			pen.Dispose();
+			pen = new Pen(m_BorderShadowColor);
+			g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Bottom, m_barRectangle.Right, m_barRectangle.Bottom);
+			g.DrawLine(pen, m_barRectangle.Right, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Bottom);
 			if (m_QuickDrawMode)
 			{
 				DrawQuickBarH(g, m_barRectangle, m_value);
@@ -1262,7 +1262,7 @@ namespace Dratalin.HMI
 			{
 				DrawBarH(g, m_barRectangle, m_value, m_scale.LowAlarmColor, m_scale.HighAlarmColor, m_barColor);
 			}
-			pn.Dispose();
+			pen.Dispose();
 		}
 		protected void DrawBarH(Graphics g, Rectangle barRectangle, double value, Color lowColor, Color highColor, Color normalColor)
 		{
