@@ -1212,9 +1212,9 @@ namespace Dratalin.HMI
 				pen.Dispose();
 
 				// Redraw the pointer center rectangle - otherwise it will get overwritten!
-				SolidBrush fg = new SolidBrush(this.ForeColor);
-				g.FillEllipse(fg, this.m_PointerCenterRectangle);
-				fg.Dispose();
+				SolidBrush brush = new SolidBrush(this.ForeColor);
+				g.FillEllipse(brush, this.m_PointerCenterRectangle);
+				brush.Dispose();
 			}
 		}
 
