@@ -1307,14 +1307,13 @@ namespace Dratalin.HMI
 		protected Point CalculatePointOnMeter(int radius, float angle)
 		{
 			Point point = Point.Empty;
-			float fixedAngle = angle;
 			// Only one turn is taken off, so an angle between 360 and 720 wraps back into a single
 			// turn.
-			if (fixedAngle > 360)
+			if (angle > 360)
 			{
-				fixedAngle -= 360;
+				angle -= 360;
 			}
-			float radians = this.m_scale.DegreesToRadians(fixedAngle);
+			float radians = this.m_scale.DegreesToRadians(angle);
 			float cos = (float)Math.Cos(radians);
 			float sin = (float)Math.Sin(radians);
 
