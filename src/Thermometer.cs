@@ -1188,7 +1188,7 @@ namespace Dratalin.HMI
 			m_barPosition=CalculateBarPosition(value);
 			int lowAlarmPosition, highAlarmPosition;
 			System.Drawing.Point pt1, pt2;
-			Pen pBlack, pNormal, pLow, pHigh;
+			Pen blackPen, onPen, lowPen, highPen;
 
 			// Only Y is used here; the centre of m_barRectangle that CalculateBarPosition puts in
 			// X is not used.
@@ -1203,10 +1203,10 @@ namespace Dratalin.HMI
 			pt2.X=barRectangle.Right-2;
 			pt2.Y=pt1.Y;
 
-			pBlack=new Pen(Color.Black);
-			pNormal=new Pen(normalColor);
-			pLow=new Pen(lowColor);
-			pHigh=new Pen(highColor);
+			blackPen=new Pen(Color.Black);
+			onPen=new Pen(normalColor);
+			lowPen=new Pen(lowColor);
+			highPen=new Pen(highColor);
 
 			// Draws one stripe per iteration from the bar bottom up to the value position: a
 			// coloured line, a black line one pixel above, then a one-pixel gap, so each step
@@ -1219,36 +1219,36 @@ namespace Dratalin.HMI
 				// overlap, the low colour wins.
 				if (m_scale.LowAlarmEnable && pt1.Y>=lowAlarmPosition)
 				{
-					g.DrawLine(pLow, pt1.X, pt1.Y, pt2.X, pt2.Y);
+					g.DrawLine(lowPen, pt1.X, pt1.Y, pt2.X, pt2.Y);
 					pt1.Y-=1; 
 					pt2.Y-=1;
-					g.DrawLine(pBlack, pt1.X, pt1.Y, pt2.X, pt2.Y);
+					g.DrawLine(blackPen, pt1.X, pt1.Y, pt2.X, pt2.Y);
 					pt1.Y-=2;
 					pt2.Y-=2;
 				}
 				else if (m_scale.HighAlarmEnable && pt1.Y<=highAlarmPosition)
 				{
-					g.DrawLine(pHigh, pt1.X, pt1.Y, pt2.X, pt2.Y);
+					g.DrawLine(highPen, pt1.X, pt1.Y, pt2.X, pt2.Y);
 					pt1.Y-=1; 
 					pt2.Y-=1;
-					g.DrawLine(pBlack, pt1.X, pt1.Y, pt2.X, pt2.Y);
+					g.DrawLine(blackPen, pt1.X, pt1.Y, pt2.X, pt2.Y);
 					pt1.Y-=2;
 					pt2.Y-=2;
 				}
 				else
 				{
-					g.DrawLine(pNormal, pt1.X, pt1.Y, pt2.X, pt2.Y);
+					g.DrawLine(onPen, pt1.X, pt1.Y, pt2.X, pt2.Y);
 					pt1.Y-=1; 
 					pt2.Y-=1;
-					g.DrawLine(pBlack, pt1.X, pt1.Y, pt2.X, pt2.Y);
+					g.DrawLine(blackPen, pt1.X, pt1.Y, pt2.X, pt2.Y);
 					pt1.Y-=2;
 					pt2.Y-=2;
 				}
 			}
-			pBlack.Dispose();
-			pNormal.Dispose();
-			pLow.Dispose();
-			pHigh.Dispose();
+			blackPen.Dispose();
+			onPen.Dispose();
+			lowPen.Dispose();
+			highPen.Dispose();
 		}
 
 		protected void DrawQuickBarV(Graphics g, Rectangle barRectangle, double value)
